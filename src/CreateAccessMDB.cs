@@ -26,7 +26,7 @@ namespace BuildLandBusiness
             {
                 // Tables not listed in dt1 are dropped, and the listed ones are only emptied
                 // below, so their structure is kept.
-                if (!Antu.SystemLayer.Function.DtExistStr(dt1, "tableName", dt.Rows[i]["Name"].ToString()))
+                if (!Function.DtExistStr(dt1, "tableName", dt.Rows[i]["Name"].ToString()))
                 { 
                     sql = "DROP TABLE " + dt.Rows[i]["Name"].ToString();
                     CurrencyFunction.RunSqlBy(sql);
