@@ -6,6 +6,8 @@ using System;
 using System.Data;
 using System.Globalization;
 using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Text;
 using System.Text.RegularExpressions;
 using Mono.Data.Sqlite;
@@ -188,10 +190,37 @@ namespace Antu.DataAccess
         }
     }
 
-    [SqliteFunction(Name = "Len", Arguments = 1, FuncType = FunctionType.Scalar)]
-    internal class LenFunction : SqliteFunction
+    /// <summary>
+    /// A VBA function for SQLite: an error is handed to SQLite as the statement's error.
+    /// </summary>
+    internal abstract class AccessFunction : SqliteFunction
     {
+        private static readonly FieldInfo Context = typeof(SqliteFunction).GetField("_context", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        [DllImport("sqlite3")]
+        private static extern void sqlite3_result_error(IntPtr context, byte[] message, int length);
+
         public override object Invoke(object[] args)
+        {
+            try
+            {
+                return Call(args);
+            }
+            catch (Exception ex)
+            {
+                byte[] message = Encoding.UTF8.GetBytes(ex.Message);
+                sqlite3_result_error((IntPtr)Context.GetValue(this), message, message.Length);
+                return null;
+            }
+        }
+
+        protected abstract object Call(object[] args);
+    }
+
+    [SqliteFunction(Name = "Len", Arguments = 1, FuncType = FunctionType.Scalar)]
+    internal class LenFunction : AccessFunction
+    {
+        protected override object Call(object[] args)
         {
             if (args[0] == null || args[0] is DBNull)
                 return DBNull.Value;
@@ -200,9 +229,9 @@ namespace Antu.DataAccess
     }
 
     [SqliteFunction(Name = "Mid", Arguments = -1, FuncType = FunctionType.Scalar)]
-    internal class MidFunction : SqliteFunction
+    internal class MidFunction : AccessFunction
     {
-        public override object Invoke(object[] args)
+        protected override object Call(object[] args)
         {
             if (args[0] == null || args[0] is DBNull)
                 return DBNull.Value;
@@ -216,18 +245,18 @@ namespace Antu.DataAccess
     }
 
     [SqliteFunction(Name = "CLng", Arguments = 1, FuncType = FunctionType.Scalar)]
-    internal class CLngFunction : SqliteFunction
+    internal class CLngFunction : AccessFunction
     {
-        public override object Invoke(object[] args)
+        protected override object Call(object[] args)
         {
             return AccessDataAccess.ToInteger(args[0], "CLng", int.MinValue, int.MaxValue);
         }
     }
 
     [SqliteFunction(Name = "CInt", Arguments = 1, FuncType = FunctionType.Scalar)]
-    internal class CIntFunction : SqliteFunction
+    internal class CIntFunction : AccessFunction
     {
-        public override object Invoke(object[] args)
+        protected override object Call(object[] args)
         {
             return AccessDataAccess.ToInteger(args[0], "CInt", short.MinValue, short.MaxValue);
         }
