@@ -98,9 +98,9 @@ namespace BuildLandBusiness
         {
 
             int rowsId = CurrencyFunction.GetTableRowsCount("BLBH_Plot_Detail") + 1;
-            // Takes the first 23 characters of the parent plot Id as the prefix, so the parent Id
-            // must be at least that long. The inserted RowId is newRowId + 1.
-            string str = rowId.Substring(0, 23);
+            // Takes the first 43 characters of the parent plot Id (project id and district) as the
+            // prefix, the layout GetTableRowsCount reads. The inserted RowId is newRowId + 1.
+            string str = rowId.Substring(0, 43);
             string Id = str + "-" + rowsId.ToString();
 
             string strInsert = "insert into BLBH_Plot_Detail (Id,RowId,Pid)  values ( '" + CurrencyFunction.EscapeText(Id) + "','"
@@ -114,7 +114,7 @@ namespace BuildLandBusiness
         double X_COORD, double Y_COORD, int MATERIAL)
         {
             int rowsId = CurrencyFunction.GetTableRowsCount("BLBH_Plot_Detail") + 1;
-            string str = Pid.Substring(0, 23);
+            string str = Pid.Substring(0, 43);
             string Id = str + "-" + rowsId.ToString();
 
             string strInsert = "insert into BLBH_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('"

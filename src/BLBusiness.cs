@@ -460,7 +460,7 @@ namespace BuildLandBusiness
             {
                 for (int i = 0; i < dt.Rows.Count; i++)
                 {
-                    string strFolderName = Id.Split('-').GetValue(0).ToString();
+                    string strFolderName = Id.Substring(0, 36);
                     string strName = dt.Rows[i]["Current_File_Name"].ToString();
                     if (File.Exists(SysParams.strFileFolder + strFolderName + "\\" + strName)) 
                         File.Delete(SysParams.strFileFolder + strFolderName + "\\" + strName);

@@ -78,7 +78,7 @@ namespace BuildLandBusiness
             string ctnName = tsface.Get_sysCtn_Name(int.Parse(importCtnCode));
             // The Owner column is set to the literal prefix "Owner," followed by the district
             // name, not to the name alone.
-            string strUpdate = "update BL_PROJ_BUILD set Owner='Owner," + CurrencyFunction.EscapeText(ctnName) + "' where Id='" + CurrencyFunction.EscapeText(proId) + "'";
+            string strUpdate = "update BL_PROJ_BUILD set Owner='Owner," + CurrencyFunction.EscapeText(ctnName) + "' where GUID='" + CurrencyFunction.EscapeText(proId) + "'";
             CurrencyFunction.RunSql(strUpdate);
         }
 

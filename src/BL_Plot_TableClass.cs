@@ -122,9 +122,9 @@ namespace BuildLandBusiness
         public static void AddData(string rowId, int newRowId)
         {
             int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot_Detail") + 1;
-            // The first 23 characters of the parent id become the prefix of the new point key. A
-            // Pid shorter than 23 characters throws.
-            string name= rowId.Substring(0,23);
+            // The first 43 characters of the parent id (project id and district) become the prefix
+            // of the new point key, the layout GetTableRowsCount reads. A shorter Pid throws.
+            string name= rowId.Substring(0,43);
             string rndNum = name + "-" + rowID;
             string sql;
             // The stored RowId is one more than the value passed in, so the new point goes after
@@ -136,7 +136,7 @@ namespace BuildLandBusiness
         public void AddData(string Pid, int RowId, int PNT_NO, double X_COORD, double Y_COORD, int MATERIAL)
         {
             int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot_Detail") + 1;
-            string name= Pid.Substring(0,23);
+            string name= Pid.Substring(0,43);
             string rndNum = name + "-" + rowID;
             string sql;
             sql = "insert into BL_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + EscapeSql(rndNum) + "','" + EscapeSql(Pid) + "'," + RowId + "," + PNT_NO + "," + X_COORD + "," + Y_COORD + "," + MATERIAL + ")";

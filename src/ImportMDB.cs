@@ -818,7 +818,7 @@ namespace BuildLandBusiness
                 Zip zip = new Zip();
                 zip.ZipProgress += new ZipProgressDelegate(zip_ZipProgress);
                 zip.UnZip(zipFilePath, SysParams.zipFileFolder);
-                importMdb = SysParams.zipFileFolder + @"ExportMdb\Model.MDB";
+                importMdb = SysParams.zipFileFolder + @"ExportMdb\Model.mdb";
 
 
                 string sql = "select [GUID] from BL_PROJ_BUILD";
