@@ -102,7 +102,7 @@ namespace Antu.DataAccess
             using (SqliteCommand cmd = conn.CreateCommand())
             {
                 cmd.CommandText = ToSqlite(sql);
-                cmd.ExecuteNonQuery();
+                Run(() => cmd.ExecuteNonQuery());
             }
         }
 
@@ -111,9 +111,25 @@ namespace Antu.DataAccess
             using (SqliteConnection conn = Open(path, sql))
             using (SqliteDataAdapter da = new SqliteDataAdapter(ToSqlite(sql), conn))
             {
-                if (dt == null)
-                    dt = new DataTable();
-                da.Fill(dt);
+                DataTable filled = dt ?? new DataTable();
+                Run(() => da.Fill(filled));
+                dt = filled;
+            }
+        }
+
+        /// <summary>
+        /// Runs a statement; an error raised by a VBA function is reported with its own message.
+        /// </summary>
+        private static void Run(Func<int> action)
+        {
+            AccessFunction.LastError = null;
+            try
+            {
+                action();
+            }
+            catch (SqliteException ex) when (AccessFunction.LastError != null)
+            {
+                throw new Exception(AccessFunction.LastError, ex);
             }
         }
 
@@ -195,6 +211,9 @@ namespace Antu.DataAccess
     /// </summary>
     internal abstract class AccessFunction : SqliteFunction
     {
+        [ThreadStatic]
+        internal static string LastError;
+
         private static readonly FieldInfo Context = typeof(SqliteFunction).GetField("_context", BindingFlags.Instance | BindingFlags.NonPublic);
 
         [DllImport("sqlite3")]
@@ -208,6 +227,7 @@ namespace Antu.DataAccess
             }
             catch (Exception ex)
             {
+                LastError = ex.Message;
                 byte[] message = Encoding.UTF8.GetBytes(ex.Message);
                 sqlite3_result_error((IntPtr)Context.GetValue(this), message, message.Length);
                 return null;
