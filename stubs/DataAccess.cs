@@ -109,11 +109,48 @@ namespace Antu.DataAccess
         public void RunSql(string sql, ref DataTable dt)
         {
             using (SqliteConnection conn = Open(path, sql))
-            using (SqliteDataAdapter da = new SqliteDataAdapter(ToSqlite(sql), conn))
+            using (SqliteCommand cmd = conn.CreateCommand())
             {
+                cmd.CommandText = ToSqlite(sql);
                 DataTable filled = dt ?? new DataTable();
-                Run(() => da.Fill(filled));
+                Run(() => Fill(cmd, filled));
                 dt = filled;
+            }
+        }
+
+        /// <summary>
+        /// Fills dt as a data adapter does; a date column holding text, as Jet takes it from a
+        /// quoted value, is read as a date.
+        /// </summary>
+        private static int Fill(SqliteCommand cmd, DataTable dt)
+        {
+            using (SqliteDataReader reader = cmd.ExecuteReader())
+            {
+                int n = reader.FieldCount;
+                DataColumn[] columns = new DataColumn[n];
+                for (int i = 0; i < n; i++)
+                {
+                    string name = reader.GetName(i);
+                    for (int k = 1; dt.Columns.Contains(name); k++)
+                        name = reader.GetName(i) + k;
+                    columns[i] = dt.Columns.Add(name, reader.GetFieldType(i));
+                }
+                while (reader.Read())
+                {
+                    DataRow row = dt.NewRow();
+                    for (int i = 0; i < n; i++)
+                    {
+                        if (reader.IsDBNull(i))
+                            continue;
+                        if (columns[i].DataType == typeof(DateTime))
+                            row[columns[i]] = DateTime.Parse(reader.GetString(i), CultureInfo.InvariantCulture);
+                        else
+                            row[columns[i]] = reader.GetValue(i);
+                    }
+                    dt.Rows.Add(row);
+                }
+                dt.AcceptChanges();
+                return dt.Rows.Count;
             }
         }
 
