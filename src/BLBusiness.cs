@@ -537,7 +537,7 @@ namespace BuildLandBusiness
 
     public class FolderDialog : FolderNameEditor
     {
-        FolderNameEditor.FolderBrowser fDialog = new FolderNameEditor.FolderBrowser();
+        FolderBrowserDialog fDialog = new FolderBrowserDialog();
            
         public FolderDialog() { }
         public DialogResult DisplayDialog()
@@ -555,7 +555,7 @@ namespace BuildLandBusiness
         {
             get
             {
-                return this.fDialog.DirectoryPath;
+                return this.fDialog.SelectedPath;
             }
         }
 

@@ -13,6 +13,7 @@ namespace BuildLandBusiness.Tests
     {
         private readonly Timer timer = new Timer { Interval = 50 };
         public readonly List<string> Captions = new List<string>();
+        public readonly List<string> Texts = new List<string>();
 
         public DialogAnswer(DialogResult answer, string caption = null, DialogResult otherAnswer = DialogResult.OK)
         {
@@ -21,10 +22,20 @@ namespace BuildLandBusiness.Tests
                 foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                 {
                     Captions.Add(form.Text);
+                    AddTexts(form);
                     form.DialogResult = caption == null || form.Text == caption ? answer : otherAnswer;
                 }
             };
             timer.Start();
+        }
+
+        private void AddTexts(Control control)
+        {
+            foreach (Control child in control.Controls)
+            {
+                Texts.Add(child.Text);
+                AddTexts(child);
+            }
         }
 
         public void Dispose()
