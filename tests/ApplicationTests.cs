@@ -28,9 +28,7 @@ namespace BuildLandBusiness.Tests
                 figures.Columns.Add(c);
             figures.Rows.Add("10.5", "4", "3", "2", "5", "1.5", "0.25");
             app.updateData(p.App121, figures);
-            row = BL_PROJ_APP_TableClass.GetData(p.App121).Rows[0];
-            Assert.Equal(new object[] { 10.5, 4.0, 3.0, 2.0, 5.0, 1.5, 0.25 },
-                new[] { "LandSize", "Farm", "BaseFarm", "Base_Farm", "Build_Land", "Untapped", "Fill_Sea" }.Select(c => row[c]).ToArray());
+            Assert.Equal(new object[] { 10.5, 4.0, 5.0, 1.5, 3.0, 2.0, 0.25 }, p.AppFigures());
         }
 
         [Fact]
@@ -46,9 +44,7 @@ namespace BuildLandBusiness.Tests
             app.InsertConnect(p.AppId, "1", "勘测定界一", p.Land22, p.Guid, p.District);
             Assert.Equal("勘测定界一", app.GetConnect(p.AppId, "1"));
             app.TotalData(p.AppId);
-            DataRow row = BL_PROJ_APP_TableClass.GetData(p.App121).Rows[0];
-            Assert.Equal(new object[] { 30.0, 18.0, 9.0, 3.0, 12.0, 15.0, 1.5 },
-                new[] { "LandSize", "Farm", "Build_Land", "Untapped", "BaseFarm", "Base_Farm", "Fill_Sea" }.Select(c => row[c]).ToArray());
+            Assert.Equal(new object[] { 30.0, 18.0, 9.0, 3.0, 12.0, 15.0, 1.5 }, p.AppFigures());
         }
 
         [Fact]
@@ -162,9 +158,7 @@ namespace BuildLandBusiness.Tests
             classes.DeleteDetail(p.LandClassId);
             classes.DeleteDetail(west);
             classes.TotalLandDataToAppData(p.Guid);
-            DataRow row = BL_PROJ_APP_TableClass.GetData(p.App121).Rows[0];
-            Assert.Equal(new object[] { 30.0, 18.0, 9.0, 3.0, 12.0, 15.0, 1.5 },
-                new[] { "LandSize", "Farm", "Build_Land", "Untapped", "BaseFarm", "Base_Farm", "Fill_Sea" }.Select(c => row[c]).ToArray());
+            Assert.Equal(new object[] { 30.0, 18.0, 9.0, 3.0, 12.0, 15.0, 1.5 }, p.AppFigures());
         }
 
         [Fact]

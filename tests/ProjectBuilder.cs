@@ -64,6 +64,17 @@ namespace BuildLandBusiness.Tests
         }
 
         /// <summary>
+        /// The application's figures: LandSize, Farm, Build_Land, Untapped, BaseFarm, Base_Farm,
+        /// Fill_Sea.
+        /// </summary>
+        public object[] AppFigures()
+        {
+            DataRow row = BL_PROJ_APP_TableClass.GetData(App121).Rows[0];
+            string[] columns = { "LandSize", "Farm", "Build_Land", "Untapped", "BaseFarm", "Base_Farm", "Fill_Sea" };
+            return System.Array.ConvertAll(columns, c => row[c]);
+        }
+
+        /// <summary>
         /// A land class detail row written as the statistics form writes it.
         /// </summary>
         public void AddLandClassRow(string fid, string ctnCode, string ctnName, string sortOrder, params double[] f1to6)
