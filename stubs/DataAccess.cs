@@ -122,7 +122,7 @@ namespace Antu.DataAccess
         /// Fills dt as a data adapter does; a date column holding text, as Jet takes it from a
         /// quoted value, is read as a date.
         /// </summary>
-        private static int Fill(SqliteCommand cmd, DataTable dt)
+        private static void Fill(SqliteCommand cmd, DataTable dt)
         {
             using (SqliteDataReader reader = cmd.ExecuteReader())
             {
@@ -150,14 +150,13 @@ namespace Antu.DataAccess
                     dt.Rows.Add(row);
                 }
                 dt.AcceptChanges();
-                return dt.Rows.Count;
             }
         }
 
         /// <summary>
         /// Runs a statement; an error raised by a VBA function is reported with its own message.
         /// </summary>
-        private static void Run(Func<int> action)
+        private static void Run(Action action)
         {
             AccessFunction.LastError = null;
             try
@@ -232,7 +231,7 @@ namespace Antu.DataAccess
         /// <summary>
         /// VBA rounds half to even when converting to an integer.
         /// </summary>
-        internal static object ToInteger(object value, string name, long min, long max)
+        internal static long ToInteger(object value, string name, long min, long max)
         {
             if (value == null || value is DBNull)
                 throw new Exception(name + ": 无效使用 Null");
@@ -293,8 +292,8 @@ namespace Antu.DataAccess
             if (args[0] == null || args[0] is DBNull)
                 return DBNull.Value;
             string s = Convert.ToString(args[0], CultureInfo.InvariantCulture);
-            long start = Convert.ToInt64(AccessDataAccess.ToInteger(args[1], "Mid", 1, int.MaxValue));
-            long length = args.Length > 2 ? Convert.ToInt64(AccessDataAccess.ToInteger(args[2], "Mid", 0, int.MaxValue)) : s.Length;
+            long start = AccessDataAccess.ToInteger(args[1], "Mid", 1, int.MaxValue);
+            long length = args.Length > 2 ? AccessDataAccess.ToInteger(args[2], "Mid", 0, int.MaxValue) : s.Length;
             if (start > s.Length)
                 return "";
             return s.Substring((int)start - 1, (int)Math.Min(length, s.Length - start + 1));
