@@ -100,13 +100,13 @@ INSERT INTO sysCanton_Code VALUES (130102, '长安区', 130100, '001002001001', 
 -- 系统管理员: no password is set until Update_sysUser stores one
 INSERT INTO sysUser VALUES ('admin', '');
 
--- 申报材料: 0101 预审, 0102 选址, 0103 预审和选址, 0104 其他
-INSERT INTO sysFile_Dict VALUES ('010101', '建设项目用地预审申请表');
-INSERT INTO sysFile_Dict VALUES ('010102', '建设项目用地预审申请报告');
-INSERT INTO sysFile_Dict VALUES ('010201', '建设项目选址意见书');
-INSERT INTO sysFile_Dict VALUES ('010301', '建设项目用地预审与选址申请表');
-INSERT INTO sysFile_Dict VALUES ('010302', '建设项目用地预审与选址申请报告');
-INSERT INTO sysFile_Dict VALUES ('010401', '其他材料');
+-- 申报材料: 0101 预审, 0102 选址, 0103 预审和选址, 0104 其他; items count from 10, so no code holds another group's four digits
+INSERT INTO sysFile_Dict VALUES ('010110', '建设项目用地预审申请表');
+INSERT INTO sysFile_Dict VALUES ('010111', '建设项目用地预审申请报告');
+INSERT INTO sysFile_Dict VALUES ('010210', '建设项目选址意见书');
+INSERT INTO sysFile_Dict VALUES ('010310', '建设项目用地预审与选址申请表');
+INSERT INTO sysFile_Dict VALUES ('010311', '建设项目用地预审与选址申请报告');
+INSERT INTO sysFile_Dict VALUES ('010410', '其他材料');
 
 -- 地类: the ids that the statistics tables name, 合计 standing for its parent's column
 INSERT INTO sysLandType VALUES (1, '用地总面积', 0, 1, '001');

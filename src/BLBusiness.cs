@@ -423,7 +423,7 @@ namespace BuildLandBusiness
             string stRet = "";
             string[][] sysParams = new string[9][];
             SysParams.GetConnection(ref sysParams);//获取系统参数表中的数据
-            for (int i = 0; i < sysParams.Length; i++)
+            for (int i = 0; i < sysParams.Length && sysParams[i] != null; i++)
             {
                 if (parName == sysParams[i][0].ToString())
                 {
@@ -454,7 +454,7 @@ namespace BuildLandBusiness
         }
         public static void DelFile(string Id)
         {
-            string strSql = "select * from BL_File_List where Id='"+EscapeSql(Id)+"'";
+            string strSql = "select * from BL_File_List where Proj_Data_Id='"+EscapeSql(Id)+"'";
             DataTable dt = CurrencyFunction.GetCurrentDataSql(strSql);
             if (dt.Rows.Count > 0)
             {
@@ -750,7 +750,7 @@ namespace BuildLandBusiness
         }
 
   
-        static private DataTable SelectDistinct(DataTable SourceTable, string[] FieldNames)
+        static internal DataTable SelectDistinct(DataTable SourceTable, string[] FieldNames)
         {
             object[] lastValues;
             DataTable newTable;

@@ -186,6 +186,12 @@ namespace BuildLandBusiness
             dr24["tableName"] = "BL_PROJ_CTNAREA";
             DataRow dr25 = dt.NewRow();
             dr25["tableName"] = "BL_PROJ_GTDCXZ";
+            DataRow dr26 = dt.NewRow();
+            dr26["tableName"] = "BL_Plot_Class";
+            DataRow dr27 = dt.NewRow();
+            dr27["tableName"] = "BL_Plot_Class_Detail";
+            DataRow dr28 = dt.NewRow();
+            dr28["tableName"] = "BL_PlotTableSetting";
 
             // The order of rows is the order of deletes in DeleteAllData.
             dt.Rows.Add(dr);
@@ -213,6 +219,9 @@ namespace BuildLandBusiness
             dt.Rows.Add(dr23);
             dt.Rows.Add(dr24);
             dt.Rows.Add(dr25);
+            dt.Rows.Add(dr26);
+            dt.Rows.Add(dr27);
+            dt.Rows.Add(dr28);
 
             return dt;
         }
@@ -664,10 +673,9 @@ namespace BuildLandBusiness
                 {
                     idAr = new string[2];
                     string oldShowName = CurrencyFunction.GetCurrentData(id, "Id", "BL_PROJ_DATA").Rows[0]["showName"].ToString();
-                    // Matches by name and style only, across all projects. The first match is the
-                    // one renamed.
-                    DataTable dtMur = CurrencyFunction.GetCurrentData("BL_PROJ_DATA", "style", "showName", 42, oldShowName);
-                    string yId = dtMur.Rows[0]["Id"].ToString();
+                    // Matches by name and style within this project.
+                    DataRow[] dtMur = CurrencyFunction.GetCurrentData("BL_PROJ_DATA", "style", "showName", 42, oldShowName).Select("Proj_Id='" + EscapeSql(projId) + "'");
+                    string yId = dtMur[0]["Id"].ToString();
                     idAr[0] = id;
                     idAr[1] = yId;
 

@@ -154,11 +154,12 @@ namespace BuildLandBusiness
                 sql = "SELECT * FROM BL_Plot_Class_Detail WHERE 1=2 ";
                 DtReturn = CurrencyFunction.GetCurrentDataSql(sql);
                 // The SUM runs over all detail rows of the project, matched by id prefix, and is
-                // grouped by district and town. This rolls the lower-level nodes up into one
-                // summary per Sort_Order.
+                // grouped by table, district and town. SelectDistinct below then keeps one row per
+                // district, town and Sort_Order, as the land summary does.
                 sql = "SELECT Fid,Ctn_Code,Ctn_Name,Town,Sort_Order," + CurrencyFunction.GetSumFields(DtReturn) + " FROM BL_Plot_Class_Detail WHERE id like '" + EscapeSql(projId) + "%' Group by Fid,Ctn_Code,Ctn_Name,Town,Sort_Order ORDER BY Sort_Order";
                 DtReturn = CurrencyFunction.GetCurrentDataSql(sql);
                 DtReturn.TableName = "BL_Plot_Class_Detail";
+                DtReturn = BL_Land_Class_TableClass.SelectDistinct(DtReturn, new string[] { "Ctn_Code", "Ctn_Name", "Town", "Sort_Order" });
                 // The grouped query has no id column, so one is added here to hold the freshly
                 // generated key for each row before it is re-inserted.
                 DtReturn.Columns.Add(new DataColumn("id"));

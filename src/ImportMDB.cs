@@ -585,7 +585,7 @@ namespace BuildLandBusiness
             ExportMDB mdb = new ExportMDB("", "");
 
             DataTable dt = blProjDataClass.CreateDt();
-            UnZip(0);
+            UnZip(1);
             string sql = "select GUId from BL_PROJ_BUILD";
             DataTable importdt = CurrencyFunction.RunSqlByImportDB(sql, importMdb);
 
@@ -609,6 +609,9 @@ namespace BuildLandBusiness
                 }
 
             }
+            //转移附件数据
+            if (System.IO.Directory.Exists(SysParams.zipFileFolder + @"ExportMdb\" + proId + @"\"))
+                CopyDirClass.CopyDir(SysParams.zipFileFolder + @"ExportMdb\" + proId + @"\", SysParams.strFileFolder + proId + @"\");
 
             DataTable dtImportTabbel = SysParams.GetDataTable(importMdb);//请导入数据库的所有的表
 

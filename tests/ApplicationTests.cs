@@ -88,8 +88,8 @@ namespace BuildLandBusiness.Tests
             CurrencyFunction.RunSql("update BL_PROJ_APP set APPLYTYPEXZ=" + xz + ", APPLYTYPEYS=" + ys);
             DataTable files = new SysTableClass().Get_sysFileDict(p.Guid);
             Assert.NotEmpty(files.Rows);
-            Assert.All(files.Rows.Cast<DataRow>(), r => Assert.Contains(group, r["File_No"].ToString()));
-            Assert.Equal("其他材料", SysTableClass.GetFileDictName("010401"));
+            Assert.All(files.Rows.Cast<DataRow>(), r => Assert.StartsWith(group, r["File_No"].ToString()));
+            Assert.Equal("其他材料", SysTableClass.GetFileDictName("010410"));
             Assert.Equal("", SysTableClass.GetFileDictName("x"));
         }
     }
@@ -174,9 +174,10 @@ namespace BuildLandBusiness.Tests
             Assert.Equal(8, settings.Rows.Count);
             Assert.Equal("F2", settings.Select("ChildId=18")[0]["FieldName"]);
 
-            foreach (object[] r in new[] { new object[] { "110100", "市辖区", "001", null }, new object[] { "110101", "东城区", "001001", "7" }, new object[] { "110102", "西城区", "001002", "8" } })
+            string west = plots.InsertData(p.Guid, classNode, "110102");
+            foreach (object[] r in new[] { new object[] { fid, "110100", "市辖区", "001", null }, new object[] { fid, "110101", "东城区", "001001", "7" }, new object[] { west, "110100", "市辖区", "001", null }, new object[] { west, "110102", "西城区", "001002", "8" } })
                 CurrencyFunction.RunSql("insert into BL_Plot_Class_Detail (Id,Fid,Ctn_Code,Ctn_Name,Sort_Order,F1) values ('"
-                    + CurrencyFunction.GetTableKeyID(p.Guid, p.District, "BL_Plot_Class_Detail") + "','" + fid + "','" + r[0] + "','" + r[1] + "','" + r[2] + "'," + (r[3] ?? "null") + ")");
+                    + CurrencyFunction.GetTableKeyID(p.Guid, p.District, "BL_Plot_Class_Detail") + "','" + r[0] + "','" + r[1] + "','" + r[2] + "','" + r[3] + "'," + (r[4] ?? "null") + ")");
             int maxLength;
             DataTable detail = plots.GetPlotClassDetail(fid, out maxLength);
             Assert.Equal("   东城区", detail.Rows[1]["Ctn_Name"]);
@@ -188,6 +189,7 @@ namespace BuildLandBusiness.Tests
             int length = 0;
             DataTable columns;
             DataTable dt = plots.GetTotalData(totalNode, total, "110100", ref length, out columns);
+            Assert.Equal(new[] { "001", "001001", "001002" }, dt.Rows.Cast<DataRow>().Select(r => r["Sort_Order"].ToString()).ToArray());
             Assert.Equal(15.0, dt.Rows[0]["F1"]);
             Assert.Contains("正在将整理后的数据汇总，请稍候", titles);
             plots.DeleteDetail(total);
@@ -201,7 +203,7 @@ namespace BuildLandBusiness.Tests
         public void AttachmentsAreStoredLookedUpAndUpdated()
         {
             ProjectBuilder p = new ProjectBuilder("甲", "110101", "东城区");
-            string id = BL_File_List_TableClass.InsertData(p.District, p.Files42, 42, "f1.pdf", "申请表.pdf", "D:\\材料", 1024, "pdf", "1", 0, "原件", "2024-05-06 10:11:12", "010401");
+            string id = BL_File_List_TableClass.InsertData(p.District, p.Files42, 42, "f1.pdf", "申请表.pdf", "D:\\材料", 1024, "pdf", "1", 0, "原件", "2024-05-06 10:11:12", "010410");
             Assert.Equal(p.Guid + "-110101-1", id);
             DataRow row = BL_File_List_TableClass.GetData(p.Files42).Rows[0];
             Assert.Equal("其他材料", row["File_Name"]);
@@ -210,10 +212,10 @@ namespace BuildLandBusiness.Tests
             Assert.Single(BL_File_List_TableClass.GetDataByFileName("申请表.pdf", p.Guid).Rows);
             Assert.Empty(BL_File_List_TableClass.GetDataByFileName("申请表.pdf", "x").Rows);
 
-            BL_File_List_TableClass.UpdateFileNo("f1.pdf", "010101");
+            BL_File_List_TableClass.UpdateFileNo("f1.pdf", "010110");
             BL_File_List_TableClass.UpdateFilePath("E:\\新", "f1.pdf");
             row = BL_File_List_TableClass.GetDataByCurrFileName("f1.pdf").Rows[0];
-            Assert.Equal("010101", row["File_No"]);
+            Assert.Equal("010110", row["File_No"]);
             Assert.Equal("E:\\新", row["Source_File_Path"]);
             BL_File_List_TableClass.DeleteData("f1.pdf");
             Assert.Empty(BL_File_List_TableClass.GetData(p.Files42).Rows);
@@ -233,17 +235,21 @@ namespace BuildLandBusiness.Tests
         }
 
         [Fact]
-        public void DelFileRemovesTheStoredFile()
+        public void DeletingAFileNodeRemovesItsStoredFiles()
         {
             ProjectBuilder p = new ProjectBuilder("甲", "110101", "东城区");
-            string id = BL_File_List_TableClass.InsertData(p.District, p.Files42, 42, "f1.pdf", "申请表.pdf", "", 3, "pdf", "", 0, "", "2024-05-06", "");
+            string other = p.Node(2223, p.Root2, "地块坐标表");
+            BL_File_List_TableClass.InsertData(p.District, p.Files42, 42, "f1.pdf", "申请表.pdf", "", 3, "pdf", "", 0, "", "2024-05-06", "");
+            BL_File_List_TableClass.InsertData(p.District, other, 2223, "f2.pdf", "坐标.pdf", "", 3, "pdf", "", 0, "", "2024-05-06", "");
+            BL_File_List_TableClass.InsertData(p.District, p.Files42, 42, "f3.pdf", "附图.pdf", "", 3, "pdf", "", 0, "", "2024-05-06", "");
             string folder = SysParams.strFileFolder + p.Guid + "\\";
             Directory.CreateDirectory(folder);
-            File.WriteAllText(folder + "f1.pdf", "pdf");
-            File.WriteAllText(folder + "f2.pdf", "pdf");
-            SysTableClass.DelFile(id);
-            Assert.False(File.Exists(folder + "f1.pdf"));
+            foreach (string name in new[] { "f1.pdf", "f2.pdf", "f3.pdf" })
+                File.WriteAllText(folder + name, "pdf");
+            new BL_PROJ_DATA_TableClass().DeleteForeach(p.Files42, 42);
+            Assert.False(File.Exists(folder + "f1.pdf") || File.Exists(folder + "f3.pdf"));
             Assert.True(File.Exists(folder + "f2.pdf"));
+            Assert.Single(CurrencyFunction.GetCurrentData("BL_File_List").Rows);
             Directory.Delete(folder, true);
         }
     }

@@ -35,10 +35,10 @@ namespace BuildLandBusiness.Tests
 
         private ProjectBuilder BuildProject()
         {
-            ProjectBuilder p = new ProjectBuilder("京石高速", "110101", "东城区").WithLand();
+            ProjectBuilder p = new ProjectBuilder("京石高速", "110101", "东城区").WithLand().WithPlotClass();
             new BL_PROJ_APP_TableClass().InsertConnect(p.AppId, "1", "勘测定界一", p.Land22, p.Guid, p.District);
             p.AddLandClassRow(p.LandClassId, "110101", "东城区", "001", 10, 6, 3, 1, 2, 4, 5, 0.5);
-            BL_File_List_TableClass.InsertData(p.District, p.Files42, 42, "f1.pdf", "申请表.pdf", "D:\\材料", 3, "pdf", "1", 0, "", "2024-05-06 10:11:12", "010401");
+            BL_File_List_TableClass.InsertData(p.District, p.Files42, 42, "f1.pdf", "申请表.pdf", "D:\\材料", 3, "pdf", "1", 0, "", "2024-05-06 10:11:12", "010410");
             Directory.CreateDirectory(SysParams.strFileFolder + p.Guid);
             File.WriteAllText(SysParams.strFileFolder + p.Guid + "\\f1.pdf", "pdf");
             return p;
@@ -72,7 +72,8 @@ namespace BuildLandBusiness.Tests
             Assert.Equal(3, CurrencyFunction.RunSqlByImportDB("select * from BL_Land_Detail", SysParams.strExportConnection).Rows.Count);
 
             new BL_PROJ_DATA_TableClass().DeleteAllData(p.Guid);
-            Assert.Empty(Rows("BL_PROJ_DATA", p.Guid));
+            Assert.All(tables, t => Assert.Empty(Rows(t, p.Guid)));
+            Assert.Empty(Rows("BL_PlotTableSetting", p.Guid));
 
             ImportMDB import = new ImportMDB(zipPath);
             List<string> importSteps = new List<string>();
@@ -84,6 +85,7 @@ namespace BuildLandBusiness.Tests
                 Assert.Equal(new[] { "数据导入成功进行" }, answer.Captions);
             }
             Assert.Equal(p.Guid, projectId);
+            Assert.Equal(8, new BL_Plot_Class_TableClass().GetSettings(p.PlotClassId).Rows.Count);
             Assert.Contains("正在解压数据...", importSteps);
             foreach (string table in tables)
                 Assert.Equal(before[table], table == "BL_PROJ_DATA" ? Rows(table, p.Guid).Where(r => !r.Contains("|127|")).ToArray() : Rows(table, p.Guid));
@@ -117,6 +119,8 @@ namespace BuildLandBusiness.Tests
             ProjectBuilder p = BuildProject();
             Export(p.Guid);
             BL_PROJ_BUILD_TableClass.instance.Rename(p.Guid, "改名");
+            string attachment = SysParams.strFileFolder + p.Guid + "\\f1.pdf";
+            File.WriteAllText(attachment, "changed");
             string projectId;
             using (DialogAnswer answer = new DialogAnswer(DialogResult.No, "覆盖"))
             {
@@ -126,6 +130,7 @@ namespace BuildLandBusiness.Tests
                 Assert.Equal(new[] { "覆盖" }, answer.Captions);
             }
             Assert.Equal("改名", BL_PROJ_BUILD_TableClass.instance.GetData(p.Guid).Rows[0]["Proj_Name"]);
+            Assert.Equal("changed", File.ReadAllText(attachment));
 
             using (DialogAnswer answer = new DialogAnswer(DialogResult.Yes, "覆盖"))
             {
@@ -136,13 +141,14 @@ namespace BuildLandBusiness.Tests
             }
             Assert.Equal("京石高速", BL_PROJ_BUILD_TableClass.instance.GetData(p.Guid).Rows[0]["Proj_Name"]);
             Assert.Single(BL_Land_TableClass.GetData(p.Land2222).Rows);
+            Assert.Equal("pdf", File.ReadAllText(attachment));
         }
 
         [Fact]
         public void AnotherDistrictsPackageIsAddedToAProject()
         {
-            ProjectBuilder west = new ProjectBuilder("西城段", "110102", "西城区").WithLand();
-            BL_File_List_TableClass.InsertData(west.District, west.Files42, 42, "w.pdf", "西城.pdf", "", 3, "pdf", "1", 0, "", "2024-05-06", "010401");
+            ProjectBuilder west = new ProjectBuilder("西城段", "110102", "西城区").WithLand().WithPlotClass();
+            BL_File_List_TableClass.InsertData(west.District, west.Files42, 42, "w.pdf", "西城.pdf", "", 3, "pdf", "1", 0, "", "2024-05-06", "010410");
             Directory.CreateDirectory(SysParams.strFileFolder + west.Guid);
             File.WriteAllText(SysParams.strFileFolder + west.Guid + "\\w.pdf", "west");
             Export(west.Guid);
@@ -167,6 +173,9 @@ namespace BuildLandBusiness.Tests
             Assert.Equal(3, new SysTableClass().Get_BL_Land_Detail(plotNode).Rows.Count);
             string appNode = data.GetData(p.Guid, "110102", 121).Rows[0]["Id"].ToString();
             Assert.Equal(p.Guid, BL_PROJ_APP_TableClass.GetData(appNode).Rows[0]["Proj_Id"]);
+            string classNode = data.GetData(p.Guid, "110102", 321).Rows[0]["Id"].ToString();
+            string plotClass = CurrencyFunction.GetCurrentData(classNode, "Proj_Data_Id", "BL_Plot_Class").Rows[0]["Id"].ToString();
+            Assert.Equal(8, new BL_Plot_Class_TableClass().GetSettings(plotClass).Rows.Count);
             Assert.Equal("west", File.ReadAllText(SysParams.strFileFolder + p.Guid + "\\w.pdf"));
             Assert.Equal("东城区", data.GetDataByKeyID(p.District12).Rows[0]["ShowName"]);
         }

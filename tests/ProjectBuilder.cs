@@ -11,7 +11,7 @@ namespace BuildLandBusiness.Tests
         public readonly string Guid;
         public readonly string District;
         public string Root1, Root2, Root3, Root4, District12, App121, Node124, Land22, Class221, Folder222, Param2221, Land2222, Files42;
-        public string AppId, LandClassId, LandId;
+        public string AppId, LandClassId, LandId, Class321, PlotClassId;
         private readonly BL_PROJ_DATA_TableClass data = new BL_PROJ_DATA_TableClass();
 
         public ProjectBuilder(string name, string district, string districtName)
@@ -60,6 +60,18 @@ namespace BuildLandBusiness.Tests
             land.AddData(LandId, 1, "J1", 0, 0, 1);
             land.AddData(LandId, 2, "J2", 0, 100, 1);
             land.AddData(LandId, 3, "J3", 100, 100, 1);
+            return this;
+        }
+
+        /// <summary>
+        /// A plot class table with its default settings, under a plot node.
+        /// </summary>
+        public ProjectBuilder WithPlotClass()
+        {
+            Class321 = Node(321, Node(32, Root3, "图斑一"), "图斑归类表");
+            BL_Plot_Class_TableClass plots = new BL_Plot_Class_TableClass();
+            PlotClassId = plots.InsertData(Guid, Class321, District);
+            plots.InsertDefaultData(PlotClassId, Guid, District);
             return this;
         }
 

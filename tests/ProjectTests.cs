@@ -126,10 +126,12 @@ namespace BuildLandBusiness.Tests
         [Fact]
         public void RenamingADistrictRenamesItsFileFolder()
         {
+            ProjectBuilder first = new ProjectBuilder("乙", "110101", "东城区");
             ProjectBuilder p = new ProjectBuilder("甲", "110101", "东城区").WithLand();
             Assert.True(data.Rename(p.District12, "东城", 12, p.Guid, ""));
             Assert.Equal("东城", data.GetDataByKeyID(p.District12).Rows[0]["ShowName"]);
             Assert.Equal("东城", data.GetDataByKeyID(p.Files42).Rows[0]["ShowName"]);
+            Assert.Equal("东城区", data.GetDataByKeyID(first.Files42).Rows[0]["ShowName"]);
 
             string other = p.Node(2222, p.Folder222, "地块二");
             Assert.False(data.Rename(other, "地块一", 2222, p.Guid, ""));

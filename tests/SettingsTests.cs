@@ -51,6 +51,7 @@ namespace BuildLandBusiness.Tests
 
             SysParams.SetConnection(new[] { new[] { "远程网站地址", "http://localhost/ys" } });
             Assert.Equal("http://localhost/ys", SysTableClass.GetSysParams("远程网站地址"));
+            Assert.Equal("", SysTableClass.GetSysParams("FTP服务器地址"));
         }
 
         [Fact]
