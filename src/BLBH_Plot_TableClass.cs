@@ -21,8 +21,7 @@ namespace BuildLandBusiness
         }
 
         /// <summary>
-        /// Plot_Area is written as a number using the current culture's format, so a culture that
-        /// uses a comma as the decimal separator produces malformed SQL.
+        /// Plot_Area is written as a number with a decimal point, whatever the current culture.
         /// </summary>
         public string InsertData(string projectId, string proDataId,
             string districtCode, string Map_NO,string Plot_NO,string Plot_Name,string Class_Name,
@@ -32,7 +31,7 @@ namespace BuildLandBusiness
             string Id = projectId + "-" + districtCode + "-" + rowsCount.ToString();
             string strInsert = "insert into BLBH_Plot (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status)  " +
             " values ('" + CurrencyFunction.EscapeText(Id) + "','" + CurrencyFunction.EscapeText(districtCode) + "','" + CurrencyFunction.EscapeText(proDataId) + "','" + CurrencyFunction.EscapeText(Map_NO) + "','" + CurrencyFunction.EscapeText(Plot_NO) + "','" + CurrencyFunction.EscapeText(Plot_Name) + "','" + CurrencyFunction.EscapeText(Class_Name) + "'," +
-            Plot_Area + "," + ST_EP_NAME + ",'" + CurrencyFunction.EscapeText(Complete_Status) + "')";
+            CurrencyFunction.SqlNumber(Plot_Area) + "," + ST_EP_NAME + ",'" + CurrencyFunction.EscapeText(Complete_Status) + "')";
             CurrencyFunction.RunSql(strInsert);
             return Id;
         }
@@ -118,8 +117,8 @@ namespace BuildLandBusiness
             string Id = str + "-" + rowsId.ToString();
 
             string strInsert = "insert into BLBH_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('"
-             + CurrencyFunction.EscapeText(Id) + "','" + CurrencyFunction.EscapeText(Pid) + "'," + RowId + "," + PNT_NO + "," + X_COORD
-             + "," + Y_COORD + "," + MATERIAL + ")";
+             + CurrencyFunction.EscapeText(Id) + "','" + CurrencyFunction.EscapeText(Pid) + "'," + RowId + "," + PNT_NO + "," + CurrencyFunction.SqlNumber(X_COORD)
+             + "," + CurrencyFunction.SqlNumber(Y_COORD) + "," + MATERIAL + ")";
             CurrencyFunction.RunSql(strInsert);
         }
 
@@ -131,8 +130,8 @@ namespace BuildLandBusiness
             for (int i = index; i < count; i++)
             {
                 string strInsert = "insert into BLBH_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('"
-                    + CurrencyFunction.EscapeText(keyID[i]) + "','" + CurrencyFunction.EscapeText(Pid) + "'," + RowId[i] + "," + PNT_NO[i] + "," + X_COORD[i]
-                    + "," + Y_COORD[i] + "," + borderLength[i] + "," + MATERIAL[i] + ",'" + CurrencyFunction.EscapeText(remark[i]) + "')";
+                    + CurrencyFunction.EscapeText(keyID[i]) + "','" + CurrencyFunction.EscapeText(Pid) + "'," + RowId[i] + "," + PNT_NO[i] + "," + CurrencyFunction.SqlNumber(X_COORD[i])
+                    + "," + CurrencyFunction.SqlNumber(Y_COORD[i]) + "," + CurrencyFunction.SqlNumber(borderLength[i]) + "," + MATERIAL[i] + ",'" + CurrencyFunction.EscapeText(remark[i]) + "')";
                 CurrencyFunction.RunSql(strInsert);
             }
         }

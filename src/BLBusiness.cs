@@ -221,7 +221,7 @@ namespace BuildLandBusiness
             {
                 if (d != null)
                 {
-                    float vl = Convert.ToSingle(k) / Convert.ToSingle(dt.Rows.Count - 1);
+                    float vl = Convert.ToSingle(k) / Convert.ToSingle(Math.Max(dt.Rows.Count - 1, 1));
                     d(Convert.ToInt32(vl * 100), 100, "正在处理土地类别的设置信息，请稍候");
                 }
                 sqlStr = "select len(Site) as strLen,ChildId from BL_LandTableSetting where Id='" + EscapeSql(dt.Rows[k]["Id"].ToString()) + "' ";//得到该行的站点和父结点
@@ -277,7 +277,7 @@ namespace BuildLandBusiness
             {
                 if (d != null)
                 {
-                    float vl = Convert.ToSingle(k) / Convert.ToSingle(dt.Rows.Count - 1);
+                    float vl = Convert.ToSingle(k) / Convert.ToSingle(Math.Max(dt.Rows.Count - 1, 1));
                     d(Convert.ToInt32(vl * 100), 100, "正在处理土地类别的设置信息，请稍候");
                 }
                 sqlStr = "select len(Site) as strLen,ChildId from BL_PlotTableSetting where Id='" + EscapeSql(dt.Rows[k]["Id"].ToString()) + "' ";//得到该行的站点和父结点
@@ -822,13 +822,13 @@ namespace BuildLandBusiness
                     //更新相关的业务数据
                     CurrencyFunction.RunSql(
                         "Update bl_proj_app set "+
-                        "landsize="+double.Parse(dt1.Rows[0]["f1"].ToString())+","+
-                        "farm="+double.Parse(dt1.Rows[0]["f2"].ToString())+","+
-                        "basefarm="+double.Parse(dt1.Rows[0]["f6"].ToString())+","+
-                        "base_farm="+double.Parse(dt1.Rows[0]["f89"].ToString())+","+
-                        "build_land="+double.Parse(dt1.Rows[0]["f3"].ToString())+","+
-                        "fill_sea="+double.Parse(dt1.Rows[0]["f92"].ToString())+","+
-                        "untapped="+double.Parse(dt1.Rows[0]["f4"].ToString()) + " where id='"+SysTableClass.EscapeSql(dt.Rows[i]["id"].ToString())+"'");
+                        "landsize="+CurrencyFunction.SqlNumber(double.Parse(dt1.Rows[0]["f1"].ToString()))+","+
+                        "farm="+CurrencyFunction.SqlNumber(double.Parse(dt1.Rows[0]["f2"].ToString()))+","+
+                        "basefarm="+CurrencyFunction.SqlNumber(double.Parse(dt1.Rows[0]["f6"].ToString()))+","+
+                        "base_farm="+CurrencyFunction.SqlNumber(double.Parse(dt1.Rows[0]["f89"].ToString()))+","+
+                        "build_land="+CurrencyFunction.SqlNumber(double.Parse(dt1.Rows[0]["f3"].ToString()))+","+
+                        "fill_sea="+CurrencyFunction.SqlNumber(double.Parse(dt1.Rows[0]["f92"].ToString()))+","+
+                        "untapped="+CurrencyFunction.SqlNumber(double.Parse(dt1.Rows[0]["f4"].ToString())) + " where id='"+SysTableClass.EscapeSql(dt.Rows[i]["id"].ToString())+"'");
                 }
             }
         }

@@ -118,9 +118,9 @@ namespace BuildLandBusiness
         }
 
         /// <summary>
-        /// Adds a full parameter row. Numbers are written unquoted through default string
-        /// conversion, so the current culture's decimal separator ends up in the SQL. The insert
-        /// quotes MAKE_DATE as text, while the update methods use # delimiters.
+        /// Adds a full parameter row. Numbers are written unquoted, with a decimal point whatever
+        /// the current culture. The insert quotes MAKE_DATE as text, while the update methods use
+        /// # delimiters.
         /// </summary>
         public void InsertData(string projectId, string proDataId, string districtCode,
             string COMPUTATION_UNIT,
@@ -147,17 +147,17 @@ namespace BuildLandBusiness
 	[Z_MOVE],[X_ROTATE],[Y_ROTATE],[Z_ROTATE],[MEASURE],[COORD_SYS],
 	[MAKE_UNIT],[MAKE_DATE])  values " +
                 "('" + Quote(id) + "','" + Quote(districtCode) + "','" + Quote(proDataId) + "','" + Quote(COMPUTATION_UNIT)
-                      + "'," + PRECISION
+                      + "'," + CurrencyFunction.SqlNumber(PRECISION)
                       + "," + PROJECTION_TYPE
-                      + "," + HOW_MANY_ANGLE
-                      + "," + TERRALN_NO
-                      + "," + X_MOVE
-                      + "," + Y_MOVE
-                      + "," + Z_MOVE
-                      + "," + X_ROTATE
-                      + "," + Y_ROTATE
-                      + "," + Z_ROTATE
-                      + "," + MEASURE
+                      + "," + CurrencyFunction.SqlNumber(HOW_MANY_ANGLE)
+                      + "," + CurrencyFunction.SqlNumber(TERRALN_NO)
+                      + "," + CurrencyFunction.SqlNumber(X_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(Y_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(Z_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(X_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(Y_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(Z_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(MEASURE)
                       + ",'" + Quote(COORD_SYS)
                       + "','" + Quote(MAKE_UNIT)
                       + "','" + Quote(MAKE_DATE) + "')";
@@ -193,17 +193,17 @@ namespace BuildLandBusiness
 	[Z_MOVE],[X_ROTATE],[Y_ROTATE],[Z_ROTATE],[MEASURE],[COORD_SYS],
 	[MAKE_UNIT],[MAKE_DATE])  values " +
                 "('" + Quote(id) + "','" + Quote(districtCode) + "','" + Quote(proDataId) + "','" + Quote(COMPUTATION_UNIT)
-                      + "'," + PRECISION
+                      + "'," + CurrencyFunction.SqlNumber(PRECISION)
                       + "," + PROJECTION_TYPE
-                      + "," + HOW_MANY_ANGLE
-                      + "," + TERRALN_NO
-                      + "," + X_MOVE
-                      + "," + Y_MOVE
-                      + "," + Z_MOVE
-                      + "," + X_ROTATE
-                      + "," + Y_ROTATE
-                      + "," + Z_ROTATE
-                      + "," + MEASURE
+                      + "," + CurrencyFunction.SqlNumber(HOW_MANY_ANGLE)
+                      + "," + CurrencyFunction.SqlNumber(TERRALN_NO)
+                      + "," + CurrencyFunction.SqlNumber(X_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(Y_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(Z_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(X_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(Y_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(Z_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(MEASURE)
                       + ",'" + Quote(COORD_SYS)
                       + "','" + Quote(MAKE_UNIT)
                       + "','" + Quote(MAKE_DATE) + "')";
@@ -239,17 +239,17 @@ namespace BuildLandBusiness
 	[Z_MOVE],[X_ROTATE],[Y_ROTATE],[Z_ROTATE],[MEASURE],[COORD_SYS],
 	[MAKE_UNIT],[MAKE_DATE])  values " +
                 "('" + Quote(id) + "','" + Quote(districtCode) + "','" + Quote(proDataId) + "','" + Quote(COMPUTATION_UNIT)
-                      + "'," + PRECISION
+                      + "'," + CurrencyFunction.SqlNumber(PRECISION)
                       + "," + PROJECTION_TYPE
-                      + "," + HOW_MANY_ANGLE
-                      + "," + TERRALN_NO
-                      + "," + X_MOVE
-                      + "," + Y_MOVE
-                      + "," + Z_MOVE
-                      + "," + X_ROTATE
-                      + "," + Y_ROTATE
-                      + "," + Z_ROTATE
-                      + "," + MEASURE
+                      + "," + CurrencyFunction.SqlNumber(HOW_MANY_ANGLE)
+                      + "," + CurrencyFunction.SqlNumber(TERRALN_NO)
+                      + "," + CurrencyFunction.SqlNumber(X_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(Y_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(Z_MOVE)
+                      + "," + CurrencyFunction.SqlNumber(X_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(Y_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(Z_ROTATE)
+                      + "," + CurrencyFunction.SqlNumber(MEASURE)
                       + ",'" + Quote(COORD_SYS)
                       + "','" + Quote(MAKE_UNIT)
                       + "','" + Quote(MAKE_DATE) + "')";
@@ -304,17 +304,17 @@ namespace BuildLandBusiness
             string rowId)
         {
             // PRECISION is bracketed in the SQL, unlike the other columns.
-            string strSql = @"update BL_LandParamter set [PRECISION]=" + precision
+            string strSql = @"update BL_LandParamter set [PRECISION]=" + CurrencyFunction.SqlNumber(precision)
                 + ",PROJECTION_TYPE=" + projectionType
-                + ",HOW_MANY_ANGLE=" + howManyAngle
-                + ",TERRALN_NO=" + terralnNo
-                + ",X_MOVE=" + xMove
-                + ",Y_MOVE=" + yMove
-                + ",Z_MOVE=" + zMove
-                + ",X_ROTATE=" + xRotate
-                + ",Y_ROTATE=" + yRotate
-                + ",Z_ROTATE=" + zRotate
-                + ",MEASURE=" + measure
+                + ",HOW_MANY_ANGLE=" + CurrencyFunction.SqlNumber(howManyAngle)
+                + ",TERRALN_NO=" + CurrencyFunction.SqlNumber(terralnNo)
+                + ",X_MOVE=" + CurrencyFunction.SqlNumber(xMove)
+                + ",Y_MOVE=" + CurrencyFunction.SqlNumber(yMove)
+                + ",Z_MOVE=" + CurrencyFunction.SqlNumber(zMove)
+                + ",X_ROTATE=" + CurrencyFunction.SqlNumber(xRotate)
+                + ",Y_ROTATE=" + CurrencyFunction.SqlNumber(yRotate)
+                + ",Z_ROTATE=" + CurrencyFunction.SqlNumber(zRotate)
+                + ",MEASURE=" + CurrencyFunction.SqlNumber(measure)
                 + ",COORD_SYS='" + Quote(coordSys) + "',MAKE_UNIT='" + Quote(makeUnit) + "',COMPUTATION_UNIT='" + Quote(danWei) +
                 "',MAKE_DATE=#" + DateText(makeDate)
                 + "# where Id='" + Quote(rowId) + "'";
@@ -342,17 +342,17 @@ namespace BuildLandBusiness
                 string makeDate,
             string rowId)
         {
-            string strSql = @"update BLBH_LandParamter set [PRECISION]=" + precision
+            string strSql = @"update BLBH_LandParamter set [PRECISION]=" + CurrencyFunction.SqlNumber(precision)
                 + ",PROJECTION_TYPE=" + projectionType
-                + ",HOW_MANY_ANGLE=" + howManyAngle
-                + ",TERRALN_NO=" + terralnNo
-                + ",X_MOVE=" + xMove
-                + ",Y_MOVE=" + yMove
-                + ",Z_MOVE=" + zMove
-                + ",X_ROTATE=" + xRotate
-                + ",Y_ROTATE=" + yRotate
-                + ",Z_ROTATE=" + zRotate
-                + ",MEASURE=" + measure
+                + ",HOW_MANY_ANGLE=" + CurrencyFunction.SqlNumber(howManyAngle)
+                + ",TERRALN_NO=" + CurrencyFunction.SqlNumber(terralnNo)
+                + ",X_MOVE=" + CurrencyFunction.SqlNumber(xMove)
+                + ",Y_MOVE=" + CurrencyFunction.SqlNumber(yMove)
+                + ",Z_MOVE=" + CurrencyFunction.SqlNumber(zMove)
+                + ",X_ROTATE=" + CurrencyFunction.SqlNumber(xRotate)
+                + ",Y_ROTATE=" + CurrencyFunction.SqlNumber(yRotate)
+                + ",Z_ROTATE=" + CurrencyFunction.SqlNumber(zRotate)
+                + ",MEASURE=" + CurrencyFunction.SqlNumber(measure)
                 + ",COORD_SYS='" + Quote(coordSys) + "',MAKE_UNIT='" + Quote(makeUnit) + "',COMPUTATION_UNIT='" + Quote(danWei) +
                 "',MAKE_DATE=#" + DateText(makeDate)
                 + "# where Id='" + Quote(rowId) + "'";
@@ -380,17 +380,17 @@ namespace BuildLandBusiness
                 string makeDate,
             string rowId)
         {
-            string strSql = @"update BLXZ_LandParamter set [PRECISION]=" + precision
+            string strSql = @"update BLXZ_LandParamter set [PRECISION]=" + CurrencyFunction.SqlNumber(precision)
                 + ",PROJECTION_TYPE=" + projectionType
-                + ",HOW_MANY_ANGLE=" + howManyAngle
-                + ",TERRALN_NO=" + terralnNo
-                + ",X_MOVE=" + xMove
-                + ",Y_MOVE=" + yMove
-                + ",Z_MOVE=" + zMove
-                + ",X_ROTATE=" + xRotate
-                + ",Y_ROTATE=" + yRotate
-                + ",Z_ROTATE=" + zRotate
-                + ",MEASURE=" + measure
+                + ",HOW_MANY_ANGLE=" + CurrencyFunction.SqlNumber(howManyAngle)
+                + ",TERRALN_NO=" + CurrencyFunction.SqlNumber(terralnNo)
+                + ",X_MOVE=" + CurrencyFunction.SqlNumber(xMove)
+                + ",Y_MOVE=" + CurrencyFunction.SqlNumber(yMove)
+                + ",Z_MOVE=" + CurrencyFunction.SqlNumber(zMove)
+                + ",X_ROTATE=" + CurrencyFunction.SqlNumber(xRotate)
+                + ",Y_ROTATE=" + CurrencyFunction.SqlNumber(yRotate)
+                + ",Z_ROTATE=" + CurrencyFunction.SqlNumber(zRotate)
+                + ",MEASURE=" + CurrencyFunction.SqlNumber(measure)
                 + ",COORD_SYS='" + Quote(coordSys) + "',MAKE_UNIT='" + Quote(makeUnit) + "',COMPUTATION_UNIT='" + Quote(danWei) +
                 "',MAKE_DATE=#" + DateText(makeDate)
                 + "# where Id='" + Quote(rowId) + "'";

@@ -38,8 +38,8 @@ namespace BuildLandBusiness
             string Plot_NO1 = xzqdm + "预审" + Plot_NO.Replace(xzqdm,"").Replace("预审","");
             string Plot_Name1 = xzqdm + Plot_Name.Replace(xzqdm, "");
 			// Class_Name is filled from tdytmc, not from the Class_Name parameter; Plot_Area and
-			// ST_EP_NAME are unquoted numbers that use the current culture's number format.
-			string sql = "insert into BL_Land (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status, xzqdm,xzqmc,tdytdm,tdytmc)  values ('" + SqlText(Id) + "','" + SqlText(districtCode) + "','" + SqlText(proDataId) + "','" + SqlText(Map_NO) + "','" + SqlText(Plot_NO1) + "','" + SqlText(Plot_Name1) + "','" + SqlText(tdytmc) + "'," + Plot_Area + "," + ST_EP_NAME + ",'" + SqlText(Complete_Status) + "','" + SqlText(xzqdm) + "','" + SqlText(xzqmc) + "','" + SqlText(tdytdm) + "','" + SqlText(tdytmc) + "')";
+			// ST_EP_NAME are unquoted numbers, Plot_Area with a decimal point in any culture.
+			string sql = "insert into BL_Land (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status, xzqdm,xzqmc,tdytdm,tdytmc)  values ('" + SqlText(Id) + "','" + SqlText(districtCode) + "','" + SqlText(proDataId) + "','" + SqlText(Map_NO) + "','" + SqlText(Plot_NO1) + "','" + SqlText(Plot_Name1) + "','" + SqlText(tdytmc) + "'," + CurrencyFunction.SqlNumber(Plot_Area) + "," + ST_EP_NAME + ",'" + SqlText(Complete_Status) + "','" + SqlText(xzqdm) + "','" + SqlText(xzqmc) + "','" + SqlText(tdytdm) + "','" + SqlText(tdytmc) + "')";
             CurrencyFunction.RunSql(sql);
             return Id;
         }
@@ -52,7 +52,7 @@ namespace BuildLandBusiness
             string Id = projectId + "-" + districtCode + "-" + count.ToString();
             string Plot_NO1 = xzqdm + "补划" + Plot_NO.Replace(xzqdm, "").Replace("补划", "");
             string Plot_Name1 = xzqdm + Plot_Name.Replace(xzqdm, "");
-            string sql = "insert into BLBH_Land (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status, xzqdm,xzqmc,tdytdm,tdytmc)  values ('" + SqlText(Id) + "','" + SqlText(districtCode) + "','" + SqlText(proDataId) + "','" + SqlText(Map_NO) + "','" + SqlText(Plot_NO1) + "','" + SqlText(Plot_Name1) + "','" + SqlText(tdytmc) + "'," + Plot_Area + "," + ST_EP_NAME + ",'" + SqlText(Complete_Status) + "','" + SqlText(xzqdm) + "','" + SqlText(xzqmc) + "','" + SqlText(tdytdm) + "','" + SqlText(tdytmc) + "')";
+            string sql = "insert into BLBH_Land (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status, xzqdm,xzqmc,tdytdm,tdytmc)  values ('" + SqlText(Id) + "','" + SqlText(districtCode) + "','" + SqlText(proDataId) + "','" + SqlText(Map_NO) + "','" + SqlText(Plot_NO1) + "','" + SqlText(Plot_Name1) + "','" + SqlText(tdytmc) + "'," + CurrencyFunction.SqlNumber(Plot_Area) + "," + ST_EP_NAME + ",'" + SqlText(Complete_Status) + "','" + SqlText(xzqdm) + "','" + SqlText(xzqmc) + "','" + SqlText(tdytdm) + "','" + SqlText(tdytmc) + "')";
             CurrencyFunction.RunSql(sql);
             return Id;
         }
@@ -65,7 +65,7 @@ namespace BuildLandBusiness
             string Id = projectId + "-" + districtCode + "-" + count.ToString();
             string Plot_NO1 = xzqdm + "选址" + Plot_NO.Replace(xzqdm, "").Replace("选址", "");
             string Plot_Name1 = xzqdm + Plot_Name.Replace(xzqdm, "");
-            string sql = "insert into BLXZ_Land (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status, xzqdm,xzqmc,tdytdm,tdytmc)  values ('" + SqlText(Id) + "','" + SqlText(districtCode) + "','" + SqlText(proDataId) + "','" + SqlText(Map_NO) + "','" + SqlText(Plot_NO1) + "','" + SqlText(Plot_Name1) + "','" + SqlText(tdytmc) + "'," + Plot_Area + "," + ST_EP_NAME + ",'" + SqlText(Complete_Status) + "','" + SqlText(xzqdm) + "','" + SqlText(xzqmc) + "','" + SqlText(tdytdm) + "','" + SqlText(tdytmc) + "')";
+            string sql = "insert into BLXZ_Land (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status, xzqdm,xzqmc,tdytdm,tdytmc)  values ('" + SqlText(Id) + "','" + SqlText(districtCode) + "','" + SqlText(proDataId) + "','" + SqlText(Map_NO) + "','" + SqlText(Plot_NO1) + "','" + SqlText(Plot_Name1) + "','" + SqlText(tdytmc) + "'," + CurrencyFunction.SqlNumber(Plot_Area) + "," + ST_EP_NAME + ",'" + SqlText(Complete_Status) + "','" + SqlText(xzqdm) + "','" + SqlText(xzqmc) + "','" + SqlText(tdytdm) + "','" + SqlText(tdytmc) + "')";
             CurrencyFunction.RunSql(sql);
             return Id;
         }
@@ -93,14 +93,14 @@ namespace BuildLandBusiness
         /// </summary>
         static public void UpdateData(int[] newRowId, string mapNo, string plotNo, string plotName, string className, double plotArea, int stEpName, string completeStatus, string rowId, string[] rowId1, string[] pntNo, double[] xCoord, double[] yCoord, double[] borderLength, int[] material, string[] remark, int count)
         {
-            string sql = "update BL_Land set  Map_NO='" + SqlText(mapNo) + "',Plot_NO='" + SqlText(plotNo) + "',Plot_Name='" + SqlText(plotName) + "',Class_Name='" + SqlText(className) + "',Plot_Area=" + plotArea + ",ST_EP_NAME=" + stEpName + ",Complete_Status='" + SqlText(completeStatus) + "' where Id='" + SqlText(rowId) + "'";
+            string sql = "update BL_Land set  Map_NO='" + SqlText(mapNo) + "',Plot_NO='" + SqlText(plotNo) + "',Plot_Name='" + SqlText(plotName) + "',Class_Name='" + SqlText(className) + "',Plot_Area=" + CurrencyFunction.SqlNumber(plotArea) + ",ST_EP_NAME=" + stEpName + ",Complete_Status='" + SqlText(completeStatus) + "' where Id='" + SqlText(rowId) + "'";
             CurrencyFunction.RunSql(sql);
 
             // Each point is matched by rowId1[i] and gets a new RowId, so a point's order can
             // change without changing its Id.
             for (int i = 0; i < count; i++)
             {
-                sql = "update BL_Land_Detail set RowId=" + newRowId[i] + ", PNT_NO= '" + SqlText(pntNo[i]) + "',X_COORD=" + xCoord[i] + ",Y_COORD=" + yCoord[i] + ",BORDER_LENGTH=" + borderLength[i] + ",MATERIAL=" + material[i] + ",REMARK='" + SqlText(remark[i]) + "' where Id='" + SqlText(rowId1[i]) + "'";
+                sql = "update BL_Land_Detail set RowId=" + newRowId[i] + ", PNT_NO= '" + SqlText(pntNo[i]) + "',X_COORD=" + CurrencyFunction.SqlNumber(xCoord[i]) + ",Y_COORD=" + CurrencyFunction.SqlNumber(yCoord[i]) + ",BORDER_LENGTH=" + CurrencyFunction.SqlNumber(borderLength[i]) + ",MATERIAL=" + material[i] + ",REMARK='" + SqlText(remark[i]) + "' where Id='" + SqlText(rowId1[i]) + "'";
                 CurrencyFunction.RunSql(sql);
             }
         }
@@ -109,12 +109,12 @@ namespace BuildLandBusiness
         /// </summary>
         static public void UpdateBHData(int[] newRowId, string mapNo, string plotNo, string plotName, string className, double plotArea, int stEpName, string completeStatus, string rowId, string[] rowId1, string[] pntNo, double[] xCoord, double[] yCoord, double[] borderLength, int[] material, string[] remark, int count)
         {
-            string sql = "update BLBH_Land set  Map_NO='" + SqlText(mapNo) + "',Plot_NO='" + SqlText(plotNo) + "',Plot_Name='" + SqlText(plotName) + "',Class_Name='" + SqlText(className) + "',Plot_Area=" + plotArea + ",ST_EP_NAME=" + stEpName + ",Complete_Status='" + SqlText(completeStatus) + "' where Id='" + SqlText(rowId) + "'";
+            string sql = "update BLBH_Land set  Map_NO='" + SqlText(mapNo) + "',Plot_NO='" + SqlText(plotNo) + "',Plot_Name='" + SqlText(plotName) + "',Class_Name='" + SqlText(className) + "',Plot_Area=" + CurrencyFunction.SqlNumber(plotArea) + ",ST_EP_NAME=" + stEpName + ",Complete_Status='" + SqlText(completeStatus) + "' where Id='" + SqlText(rowId) + "'";
             CurrencyFunction.RunSql(sql);
 
             for (int i = 0; i < count; i++)
             {
-                sql = "update BLBH_Land_Detail set RowId=" + newRowId[i] + ", PNT_NO= '" + SqlText(pntNo[i]) + "',X_COORD=" + xCoord[i] + ",Y_COORD=" + yCoord[i] + ",BORDER_LENGTH=" + borderLength[i] + ",MATERIAL=" + material[i] + ",REMARK='" + SqlText(remark[i]) + "' where Id='" + SqlText(rowId1[i]) + "'";
+                sql = "update BLBH_Land_Detail set RowId=" + newRowId[i] + ", PNT_NO= '" + SqlText(pntNo[i]) + "',X_COORD=" + CurrencyFunction.SqlNumber(xCoord[i]) + ",Y_COORD=" + CurrencyFunction.SqlNumber(yCoord[i]) + ",BORDER_LENGTH=" + CurrencyFunction.SqlNumber(borderLength[i]) + ",MATERIAL=" + material[i] + ",REMARK='" + SqlText(remark[i]) + "' where Id='" + SqlText(rowId1[i]) + "'";
                 CurrencyFunction.RunSql(sql);
             }
         }
@@ -123,12 +123,12 @@ namespace BuildLandBusiness
         /// </summary>
         static public void UpdateXZData(int[] newRowId, string mapNo, string plotNo, string plotName, string className, double plotArea, int stEpName, string completeStatus, string rowId, string[] rowId1, string[] pntNo, double[] xCoord, double[] yCoord, double[] borderLength, int[] material, string[] remark, int count)
         {
-            string sql = "update BLXZ_Land set  Map_NO='" + SqlText(mapNo) + "',Plot_NO='" + SqlText(plotNo) + "',Plot_Name='" + SqlText(plotName) + "',Class_Name='" + SqlText(className) + "',Plot_Area=" + plotArea + ",ST_EP_NAME=" + stEpName + ",Complete_Status='" + SqlText(completeStatus) + "' where Id='" + SqlText(rowId) + "'";
+            string sql = "update BLXZ_Land set  Map_NO='" + SqlText(mapNo) + "',Plot_NO='" + SqlText(plotNo) + "',Plot_Name='" + SqlText(plotName) + "',Class_Name='" + SqlText(className) + "',Plot_Area=" + CurrencyFunction.SqlNumber(plotArea) + ",ST_EP_NAME=" + stEpName + ",Complete_Status='" + SqlText(completeStatus) + "' where Id='" + SqlText(rowId) + "'";
             CurrencyFunction.RunSql(sql);
 
             for (int i = 0; i < count; i++)
             {
-                sql = "update BLXZ_Land_Detail set RowId=" + newRowId[i] + ", PNT_NO= '" + SqlText(pntNo[i]) + "',X_COORD=" + xCoord[i] + ",Y_COORD=" + yCoord[i] + ",BORDER_LENGTH=" + borderLength[i] + ",MATERIAL=" + material[i] + ",REMARK='" + SqlText(remark[i]) + "' where Id='" + SqlText(rowId1[i]) + "'";
+                sql = "update BLXZ_Land_Detail set RowId=" + newRowId[i] + ", PNT_NO= '" + SqlText(pntNo[i]) + "',X_COORD=" + CurrencyFunction.SqlNumber(xCoord[i]) + ",Y_COORD=" + CurrencyFunction.SqlNumber(yCoord[i]) + ",BORDER_LENGTH=" + CurrencyFunction.SqlNumber(borderLength[i]) + ",MATERIAL=" + material[i] + ",REMARK='" + SqlText(remark[i]) + "' where Id='" + SqlText(rowId1[i]) + "'";
                 CurrencyFunction.RunSql(sql);
             }
         }
@@ -170,7 +170,7 @@ namespace BuildLandBusiness
             // prefix to the table's row count plus one.
             string uuId = Pid.Substring(0, 43);
             string id = uuId + "-" + count.ToString();
-            string sql = "insert into BL_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + SqlText(id) + "','" + SqlText(Pid) + "'," + RowId + ",'" + SqlText(PNT_NO) + "'," + X_COORD + "," + Y_COORD + "," + MATERIAL + ")";
+            string sql = "insert into BL_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + SqlText(id) + "','" + SqlText(Pid) + "'," + RowId + ",'" + SqlText(PNT_NO) + "'," + CurrencyFunction.SqlNumber(X_COORD) + "," + CurrencyFunction.SqlNumber(Y_COORD) + "," + MATERIAL + ")";
             CurrencyFunction.RunSql(sql);
         }
         /// <summary>
@@ -181,7 +181,7 @@ namespace BuildLandBusiness
         {
             for (int i = index; i < count; i++)
             {
-                string sql = "insert into BL_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('" + SqlText(keyID[i]) + "','" + SqlText(Pid) + "'," + RowId[i] + ",'" + SqlText(PNT_NO[i]) + "'," + X_COORD[i] + "," + Y_COORD[i] + "," + borderLength[i] + "," + MATERIAL[i] + ",'" + SqlText(remark[i]) + "')";
+                string sql = "insert into BL_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('" + SqlText(keyID[i]) + "','" + SqlText(Pid) + "'," + RowId[i] + ",'" + SqlText(PNT_NO[i]) + "'," + CurrencyFunction.SqlNumber(X_COORD[i]) + "," + CurrencyFunction.SqlNumber(Y_COORD[i]) + "," + CurrencyFunction.SqlNumber(borderLength[i]) + "," + MATERIAL[i] + ",'" + SqlText(remark[i]) + "')";
                 CurrencyFunction.RunSql(sql);
             }
         }
@@ -192,7 +192,7 @@ namespace BuildLandBusiness
         {
             for (int i = index; i < count; i++)
             {
-                string sql = "insert into BLBH_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('" + SqlText(keyID[i]) + "','" + SqlText(Pid) + "'," + RowId[i] + ",'" + SqlText(PNT_NO[i]) + "'," + X_COORD[i] + "," + Y_COORD[i] + "," + borderLength[i] + "," + MATERIAL[i] + ",'" + SqlText(remark[i]) + "')";
+                string sql = "insert into BLBH_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('" + SqlText(keyID[i]) + "','" + SqlText(Pid) + "'," + RowId[i] + ",'" + SqlText(PNT_NO[i]) + "'," + CurrencyFunction.SqlNumber(X_COORD[i]) + "," + CurrencyFunction.SqlNumber(Y_COORD[i]) + "," + CurrencyFunction.SqlNumber(borderLength[i]) + "," + MATERIAL[i] + ",'" + SqlText(remark[i]) + "')";
                 CurrencyFunction.RunSql(sql);
             }
         }
@@ -203,7 +203,7 @@ namespace BuildLandBusiness
         {
             for (int i = index; i < count; i++)
             {
-                string sql = "insert into BLXZ_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('" + SqlText(keyID[i]) + "','" + SqlText(Pid) + "'," + RowId[i] + ",'" + SqlText(PNT_NO[i]) + "'," + X_COORD[i] + "," + Y_COORD[i] + "," + borderLength[i] + "," + MATERIAL[i] + ",'" + SqlText(remark[i]) + "')";
+                string sql = "insert into BLXZ_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('" + SqlText(keyID[i]) + "','" + SqlText(Pid) + "'," + RowId[i] + ",'" + SqlText(PNT_NO[i]) + "'," + CurrencyFunction.SqlNumber(X_COORD[i]) + "," + CurrencyFunction.SqlNumber(Y_COORD[i]) + "," + CurrencyFunction.SqlNumber(borderLength[i]) + "," + MATERIAL[i] + ",'" + SqlText(remark[i]) + "')";
                 CurrencyFunction.RunSql(sql);
             }
         }

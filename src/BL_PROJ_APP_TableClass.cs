@@ -148,11 +148,11 @@ namespace BuildLandBusiness
                         }
                     }
 
-                    // The doubles are joined in with the current culture's formatting. Note that
+                    // The doubles are joined in with a decimal point whatever the culture. Note that
                     // F89 goes into Base_Farm while F6 goes into BaseFarm.
-                    appSql = "UPDATE BL_PROJ_APP SET LandSize=" + vLandSize + ",Farm=" + vFarm
-                        + ",BaseFarm=" + vBaseFarm + ",Build_Land=" + vBuildLand + ",Untapped="
-                        + vUntapped + ",Base_Farm=" + vBaseFram + ",FILL_SEA=" + vFillSea + " WHERE id='" + SafeSql(appId) + "'";
+                    appSql = "UPDATE BL_PROJ_APP SET LandSize=" + CurrencyFunction.SqlNumber(vLandSize) + ",Farm=" + CurrencyFunction.SqlNumber(vFarm)
+                        + ",BaseFarm=" + CurrencyFunction.SqlNumber(vBaseFarm) + ",Build_Land=" + CurrencyFunction.SqlNumber(vBuildLand) + ",Untapped="
+                        + CurrencyFunction.SqlNumber(vUntapped) + ",Base_Farm=" + CurrencyFunction.SqlNumber(vBaseFram) + ",FILL_SEA=" + CurrencyFunction.SqlNumber(vFillSea) + " WHERE id='" + SafeSql(appId) + "'";
                     Connection.RunSql(appSql);
                 }
             }
@@ -193,10 +193,10 @@ namespace BuildLandBusiness
             // Expects at least one row, with the seven values in the order LandSize, Farm,
             // BaseFarm, Base_Farm, Build_Land, Untapped, fill_sea. Despite the parameter name, the
             // match is on Proj_Data_Id.
-            string appSql = "UPDATE BL_PROJ_APP SET LandSize=" + double.Parse(dt.Rows[0][0].ToString())
-                + ",Farm=" + double.Parse(dt.Rows[0][1].ToString()) + ",BaseFarm=" + double.Parse(dt.Rows[0][2].ToString())
-                + ",Base_Farm=" + double.Parse(dt.Rows[0][3].ToString()) + ",Build_Land=" + double.Parse(dt.Rows[0][4].ToString())
-                + ",Untapped=" + double.Parse(dt.Rows[0][5].ToString()) + ",fill_sea= " + double.Parse(dt.Rows[0][6].ToString())
+            string appSql = "UPDATE BL_PROJ_APP SET LandSize=" + CurrencyFunction.SqlNumber(double.Parse(dt.Rows[0][0].ToString()))
+                + ",Farm=" + CurrencyFunction.SqlNumber(double.Parse(dt.Rows[0][1].ToString())) + ",BaseFarm=" + CurrencyFunction.SqlNumber(double.Parse(dt.Rows[0][2].ToString()))
+                + ",Base_Farm=" + CurrencyFunction.SqlNumber(double.Parse(dt.Rows[0][3].ToString())) + ",Build_Land=" + CurrencyFunction.SqlNumber(double.Parse(dt.Rows[0][4].ToString()))
+                + ",Untapped=" + CurrencyFunction.SqlNumber(double.Parse(dt.Rows[0][5].ToString())) + ",fill_sea= " + CurrencyFunction.SqlNumber(double.Parse(dt.Rows[0][6].ToString()))
                 + " WHERE Proj_Data_Id='" + SafeSql(appId) + "'";
             Connection.RunSql(appSql);
         }

@@ -253,16 +253,11 @@ namespace BuildLandBusiness
                     CurrencyFunction.RunSql(delString);
                     delString = "delete from BL_PROJ_GTDCXZ where pid in(select id from BL_PROJ_APP where Proj_Data_Id='" + EscapeSql(Id) + "')";
                     CurrencyFunction.RunSql(delString);
-                    delString = "delete from BL_PROJ_APP where Proj_Data_Id='" + EscapeSql(Id) + "'";
-                    CurrencyFunction.RunSql(delString);
-                    // This lookup runs after BL_PROJ_APP rows for this Id have already been
-                    // deleted. The subquery therefore relies on that select returning a row at
-                    // that point.
+                    // The link lookup runs before the BL_PROJ_APP delete below, for the same
+                    // reason.
                     if (style == 121)
                     {
-                        // Only Style is selected, yet TableID and Id are read below. Those column
-                        // reads depend on what the returned table contains.
-                        delString = "select Style from BL_PROJ_Connect where AppId=(select Id from BL_PROJ_APP where Proj_Data_Id='" + EscapeSql(Id) + "')";
+                        delString = "select Style,TableID from BL_PROJ_Connect where AppId=(select Id from BL_PROJ_APP where Proj_Data_Id='" + EscapeSql(Id) + "')";
                         newDt = CurrencyFunction.GetCurrentDataSql(delString);
                         if (newDt.Rows.Count > 0)
                         {
@@ -288,11 +283,14 @@ namespace BuildLandBusiness
                                 delString = "delete from BL_Plot_Class where Id='" + EscapeSql(newDt.Rows[0]["TableID"].ToString()) + "'";
                                 CurrencyFunction.RunSql(delString);
                             }
-                            delString = "delete from BL_PROJ_Connect where Id='" + EscapeSql(newDt.Rows[0]["Id"].ToString()) + "'";
+                            // Every link of the application goes, whatever its style.
+                            delString = "delete from BL_PROJ_Connect where AppId=(select Id from BL_PROJ_APP where Proj_Data_Id='" + EscapeSql(Id) + "')";
                             CurrencyFunction.RunSql(delString);
                         }
 
                     }
+                    delString = "delete from BL_PROJ_APP where Proj_Data_Id='" + EscapeSql(Id) + "'";
+                    CurrencyFunction.RunSql(delString);
                     break;
                 case 221:
 
@@ -860,13 +858,13 @@ namespace BuildLandBusiness
         {
             try
             {
-                string sql = "delete  from BL_Land where 1>0";
+                string sql = "delete  from BL_Land where Id like '" + EscapeSql(projectId) + "%'";
                 CurrencyFunction.RunSql(sql);
-                sql = "delete  from BL_PROJ_DATA where showname='地块坐标表'";
+                sql = "delete  from BL_PROJ_DATA where showname='地块坐标表' and Proj_Id='" + EscapeSql(projectId) + "'";
                 CurrencyFunction.RunSql(sql);
-                sql = "delete  from BL_PROJ_DATA where showname='坐标位置图'";
+                sql = "delete  from BL_PROJ_DATA where showname='坐标位置图' and Proj_Id='" + EscapeSql(projectId) + "'";
                 CurrencyFunction.RunSql(sql);
-                sql = "delete  from BL_PROJ_DATA where showname='" + EscapeSql(showName) + "'";
+                sql = "delete  from BL_PROJ_DATA where showname='" + EscapeSql(showName) + "' and Proj_Id='" + EscapeSql(projectId) + "'";
                 CurrencyFunction.RunSql(sql);
 
                 return "";

@@ -28,7 +28,7 @@ namespace BuildLandBusiness
             int count = 0;
             count = CurrencyFunction.GetTableRowsCount("BL_PlotParamter") + 1;
             string Id = projectId + "-" + districtCode + "-" + count;
-            string query = "insert into BL_PlotParamter ([Id],[Ctn_Code],[Proj_Data_Id],[COMPUTATION_UNIT],[PRECISION],[PROJECTION_TYPE],[HOW_MANY_ANGLE],[TERRALN_NO],[X_MOVE],[Y_MOVE],[Z_MOVE],[X_ROTATE],[Y_ROTATE],[Z_ROTATE],[MEASURE],[COORD_SYS],[MAKE_UNIT],[MAKE_DATE])  values ('" + EscapeSql(Id) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(COMPUTATION_UNIT) + "'," + PRECISION + "," + PROJECTION_TYPE + "," + HOW_MANY_ANGLE + "," + TERRALN_NO + "," + X_MOVE + "," + Y_MOVE + "," + Z_MOVE + "," + X_ROTATE + "," + Y_ROTATE + "," + Z_ROTATE + "," + MEASURE + ",'" + EscapeSql(COORD_SYS) + "','" + EscapeSql(MAKE_UNIT) + "','" + EscapeSql(MAKE_DATE) + "')";
+            string query = "insert into BL_PlotParamter ([Id],[Ctn_Code],[Proj_Data_Id],[COMPUTATION_UNIT],[PRECISION],[PROJECTION_TYPE],[HOW_MANY_ANGLE],[TERRALN_NO],[X_MOVE],[Y_MOVE],[Z_MOVE],[X_ROTATE],[Y_ROTATE],[Z_ROTATE],[MEASURE],[COORD_SYS],[MAKE_UNIT],[MAKE_DATE])  values ('" + EscapeSql(Id) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(COMPUTATION_UNIT) + "'," + CurrencyFunction.SqlNumber(PRECISION) + "," + CurrencyFunction.SqlNumber(PROJECTION_TYPE) + "," + CurrencyFunction.SqlNumber(HOW_MANY_ANGLE) + "," + CurrencyFunction.SqlNumber(TERRALN_NO) + "," + CurrencyFunction.SqlNumber(X_MOVE) + "," + CurrencyFunction.SqlNumber(Y_MOVE) + "," + CurrencyFunction.SqlNumber(Z_MOVE) + "," + CurrencyFunction.SqlNumber(X_ROTATE) + "," + CurrencyFunction.SqlNumber(Y_ROTATE) + "," + CurrencyFunction.SqlNumber(Z_ROTATE) + "," + CurrencyFunction.SqlNumber(MEASURE) + ",'" + EscapeSql(COORD_SYS) + "','" + EscapeSql(MAKE_UNIT) + "','" + EscapeSql(MAKE_DATE) + "')";
             CurrencyFunction.RunSql(query);
         }
         /// <summary>
@@ -46,10 +46,10 @@ namespace BuildLandBusiness
 
         public static void UpdateData(double precision, int projectionType, float howManyAngle, float terralnNo, float xMove, float yMove, float zMove, float xRotate, float yRotate, float zRotate, float measure, string coordSys, string makeUnit, string danWei, string makeDate, string rowId)
         {
-            string sql = "update BL_PlotParamter set [PRECISION]=" + precision + ",PROJECTION_TYPE=" + projectionType +
-                ",HOW_MANY_ANGLE=" + howManyAngle + ",TERRALN_NO=" + terralnNo + ",X_MOVE=" + xMove + ",Y_MOVE=" + yMove + ",Z_MOVE=" + zMove +
-                ",X_ROTATE=" + xRotate + ",Y_ROTATE=" + yRotate + ",Z_ROTATE=" + zRotate +
-                ",MEASURE=" + measure + ",COORD_SYS='" + EscapeSql(coordSys) + "',MAKE_UNIT='" + EscapeSql(makeUnit) + "',COMPUTATION_UNIT='" + EscapeSql(danWei) + "',MAKE_DATE=#" + EscapeSql(makeDate) + "# where Id='" + EscapeSql(rowId) + "'";
+            string sql = "update BL_PlotParamter set [PRECISION]=" + CurrencyFunction.SqlNumber(precision) + ",PROJECTION_TYPE=" + projectionType +
+                ",HOW_MANY_ANGLE=" + CurrencyFunction.SqlNumber(howManyAngle) + ",TERRALN_NO=" + CurrencyFunction.SqlNumber(terralnNo) + ",X_MOVE=" + CurrencyFunction.SqlNumber(xMove) + ",Y_MOVE=" + CurrencyFunction.SqlNumber(yMove) + ",Z_MOVE=" + CurrencyFunction.SqlNumber(zMove) +
+                ",X_ROTATE=" + CurrencyFunction.SqlNumber(xRotate) + ",Y_ROTATE=" + CurrencyFunction.SqlNumber(yRotate) + ",Z_ROTATE=" + CurrencyFunction.SqlNumber(zRotate) +
+                ",MEASURE=" + CurrencyFunction.SqlNumber(measure) + ",COORD_SYS='" + EscapeSql(coordSys) + "',MAKE_UNIT='" + EscapeSql(makeUnit) + "',COMPUTATION_UNIT='" + EscapeSql(danWei) + "',MAKE_DATE=#" + EscapeSql(makeDate) + "# where Id='" + EscapeSql(rowId) + "'";
             CurrencyFunction.RunSql(sql);
         }
         /// <summary>

@@ -31,9 +31,9 @@ namespace BuildLandBusiness
             rndNum = projectId + "-" + districtCode + "-" + rowID;
 
             string sql;
-            // Plot_Area and ST_EP_NAME are added unquoted, using the current culture's number
-            // format. A decimal comma would break the statement.
-            sql = "insert into BL_Plot (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status)  values ('" + EscapeSql(rndNum) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(Map_NO) + "','" + EscapeSql(Plot_NO) + "','" + EscapeSql(Plot_Name) + "','" + EscapeSql(Class_Name) + "'," + Plot_Area + "," + ST_EP_NAME + ",'" + EscapeSql(Complete_Status) + "')";
+            // Plot_Area and ST_EP_NAME are added unquoted; Plot_Area keeps a decimal point whatever
+            // the current culture.
+            sql = "insert into BL_Plot (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status)  values ('" + EscapeSql(rndNum) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(Map_NO) + "','" + EscapeSql(Plot_NO) + "','" + EscapeSql(Plot_Name) + "','" + EscapeSql(Class_Name) + "'," + CurrencyFunction.SqlNumber(Plot_Area) + "," + ST_EP_NAME + ",'" + EscapeSql(Complete_Status) + "')";
             CurrencyFunction.RunSql(sql);
             return rndNum;
         }
@@ -139,7 +139,7 @@ namespace BuildLandBusiness
             string name= Pid.Substring(0,43);
             string rndNum = name + "-" + rowID;
             string sql;
-            sql = "insert into BL_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + EscapeSql(rndNum) + "','" + EscapeSql(Pid) + "'," + RowId + "," + PNT_NO + "," + X_COORD + "," + Y_COORD + "," + MATERIAL + ")";
+            sql = "insert into BL_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + EscapeSql(rndNum) + "','" + EscapeSql(Pid) + "'," + RowId + "," + PNT_NO + "," + CurrencyFunction.SqlNumber(X_COORD) + "," + CurrencyFunction.SqlNumber(Y_COORD) + "," + MATERIAL + ")";
             CurrencyFunction.RunSql(sql);
         }
 
@@ -150,7 +150,7 @@ namespace BuildLandBusiness
             for (int i = index; i < count; i++)
             {
                 string sql;
-                sql = "insert into BL_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('" + EscapeSql(keyID[i]) + "','" + EscapeSql(Pid) + "'," + RowId[i] + "," + PNT_NO[i] + "," + X_COORD[i] + "," + Y_COORD[i] + "," + borderLength[i] + "," + MATERIAL[i] + ",'" + EscapeSql(remark[i]) + "')";
+                sql = "insert into BL_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,BORDER_LENGTH,MATERIAL,REMARK) values ('" + EscapeSql(keyID[i]) + "','" + EscapeSql(Pid) + "'," + RowId[i] + "," + PNT_NO[i] + "," + CurrencyFunction.SqlNumber(X_COORD[i]) + "," + CurrencyFunction.SqlNumber(Y_COORD[i]) + "," + CurrencyFunction.SqlNumber(borderLength[i]) + "," + MATERIAL[i] + ",'" + EscapeSql(remark[i]) + "')";
                 CurrencyFunction.RunSql(sql);
             }
         }

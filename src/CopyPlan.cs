@@ -81,7 +81,7 @@ namespace BuildLandBusiness
             try
             {
                 string strNewClip = strClip.Replace("\r\n", "|");
-                string[] strTwo = strNewClip.Split('|');
+                string[] strTwo = strNewClip.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                 List<string> strList = new List<string>();
                 for (int i = 0; i < strTwo.Length; i++)
                 {
@@ -89,8 +89,8 @@ namespace BuildLandBusiness
                     string[] strF = strValue.Split(',');
                     // Each line needs at least four comma fields and is rebuilt into the
                     // nine-field layout: fields 0 to 3 go to positions 3, 7, 4 and 5, and the rest
-                    // are filled with zeros and blanks. A trailing line break leaves an empty last
-                    // line, which fails with an invalid-format error.
+                    // are filled with zeros and blanks. Empty lines, such as the one after a
+                    // trailing line break, are skipped.
                     strList.Add(",," + "0," + strF[0] + "," + strF[2] + "," + strF[3] + ",0," + strF[1] + "," + "");
                 }
                 return strList.ToArray();

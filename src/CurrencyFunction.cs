@@ -97,6 +97,16 @@ namespace BuildLandBusiness
         }
 
         /// <summary>
+        /// 写入sql语句的数值，小数点不随区域设置变化
+        /// </summary>
+        /// <param name="value"></param>
+        /// <returns></returns>
+        internal static string SqlNumber(IFormattable value)
+        {
+            return value.ToString(null, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
+        /// <summary>
         /// 查询数据表相对应的数据集
         /// </summary>
         /// <param name="strSql"></param>

@@ -42,7 +42,7 @@ namespace BuildLandBusiness
                         if (dt2.Columns.Count > y && dt1.Columns.Count > y && dt2.Columns[y].ColumnName == dt1.Columns[y].ColumnName)
                         {
                             if (dt1.Rows[i][y].ToString() != "")
-                                _toRow[dt1.Columns[y].ColumnName] = dt1.Rows[i][y].ToString();
+                                _toRow[dt1.Columns[y].ColumnName] = dt1.Rows[i][y] is byte[] ? dt1.Rows[i][y] : dt1.Rows[i][y].ToString();
                             else if (dt1.Columns[y].DataType == typeof(byte[]))
                             {
                                 _toRow[dt1.Columns[y].ColumnName] = new byte[1];
@@ -55,7 +55,7 @@ namespace BuildLandBusiness
                                 if (dt2.Columns[z].ColumnName == dt1.Columns[y].ColumnName)
                                 {
                                     if (dt1.Rows[i][y].ToString() != "")
-                                        _toRow[dt1.Columns[y].ColumnName] = dt1.Rows[i][y].ToString();
+                                        _toRow[dt1.Columns[y].ColumnName] = dt1.Rows[i][y] is byte[] ? dt1.Rows[i][y] : dt1.Rows[i][y].ToString();
                                     else if (dt1.Columns[y].DataType == typeof(byte[]))
                                     {
                                         _toRow[dt1.Columns[y].ColumnName] = new byte[1];

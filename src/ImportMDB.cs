@@ -38,8 +38,6 @@ namespace BuildLandBusiness
         /// <param name="proId"></param>
         public void ImportMdbFunAdd(string proId)
         {
-            IsOld = isOldData();//老的PHD数据
-
             DataTable dtPro = blProjBuildClass.GetData(proId);
             int[] Style = new int[4] { 12, 22, 32,42 };
             //判断当前项目的code
@@ -47,6 +45,7 @@ namespace BuildLandBusiness
 
             //解压文件
             UnZip(1);
+            IsOld = isOldData();//老的PHD数据
             //单个mdb的行政区代码
             string ctnCode = blProjBuildClass.GetCtnCode(importMdb);
 
@@ -539,7 +538,7 @@ namespace BuildLandBusiness
                 }
                 if (volume.Count != 0)
                 {
-                    values = values + "," + volume[0];
+                    values = values + "," + volume[j];
                 }
                 sql = "insert into " + tableName + " (" + colname + ") values (" + values + ")";
                 CurrencyFunction.RunSql(sql);

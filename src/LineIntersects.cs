@@ -157,10 +157,16 @@ namespace BuildLandBusiness
                 }
                 else //AB线段和CD线段为两条相交的线
                 {
-                    // Solving a_k*x+a_b = b_k*x+b_b gives x. x is rounded to an integer before y
-                    // is computed, so y follows from the rounded x.
-                    x = (int)Math.Round((a_b - b_b) / (b_k - a_k));
-                    y = (int)Math.Round(x * a_k + a_b);
+                    // Solving a_k*x+a_b = b_k*x+b_b gives x; y comes from the exact x, and both are
+                    // rounded only then. A crossing beyond the int range lies on neither segment.
+                    decimal exactX = (a_b - b_b) / (b_k - a_k);
+                    if (Math.Abs(exactX) > int.MaxValue || Math.Abs(exactX * a_k + a_b) > int.MaxValue)
+                    {
+                        x = -1; y = -1;
+                        return;
+                    }
+                    x = (int)Math.Round(exactX);
+                    y = (int)Math.Round(exactX * a_k + a_b);
                 }
             }
             else
@@ -174,12 +180,15 @@ namespace BuildLandBusiness
                     // When CD is vertical, the crossing lies at CD's x on line AB.
                     x = Bs.X;
                     // Here the cast truncates instead of rounding, unlike the general case above.
-                    y = (int)(a_k * x + a_b);
+                    // A crossing beyond the int range lies on neither segment.
+                    if (Math.Abs(a_k * x + a_b) > int.MaxValue) { x = -1; y = -1; }
+                    else y = (int)(a_k * x + a_b);
                 }
                 else if (!flagA && flagB)
                 {
                     x = As.X;
-                    y = (int)(b_k * x + b_b);
+                    if (Math.Abs(b_k * x + b_b) > int.MaxValue) { x = -1; y = -1; }
+                    else y = (int)(b_k * x + b_b);
                 }
             }
         }
@@ -195,12 +204,12 @@ namespace BuildLandBusiness
         private bool LineContainsPoint(int x, int y, Point pStart, Point pEnd)
         {
             // A point lies on the segment when its distances to both ends add up to the segment
-            // length. Both sides are truncated to integers, which gives some tolerance for the
-            // rounded intersection.
+            // length. The sum may exceed it by less than one unit, a tolerance for the rounded
+            // intersection.
             double d1 = GetDistance(pStart.X, pStart.Y, pEnd.X, pEnd.Y);
             double d2 = GetDistance(x, y, pStart.X, pStart.Y);
             double d3 = GetDistance(x, y, pEnd.X, pEnd.Y);
-            if ((int)(d2 + d3) == (int)d1)
+            if (d2 + d3 - d1 < 1)
                 return true;
             else
                 return false;
@@ -208,11 +217,10 @@ namespace BuildLandBusiness
 
         private double GetDistance(int A_x, int A_y, int B_x, int B_y)
         {
-            // dx*dx is computed in int, so very large coordinate differences can overflow before
-            // the square root.
+            // The squares are taken in double, so large coordinate differences do not overflow.
             int dx = Math.Abs(B_x - A_x);
             int dy = Math.Abs(B_y - A_y);
-            return Math.Sqrt(dx * dx + dy * dy);
+            return Math.Sqrt((double)dx * dx + (double)dy * dy);
         }
 
         /// <summary>

@@ -117,8 +117,8 @@ namespace BuildLandBusiness
                     int columnIndex = tblCellPosition.Column;
                     // The 0.5 offset keeps the white fill inside the border lines rather than
                     // covering them.
-                    float leftWidth = LocationX + float.Parse("0.5");
-                    float height = LocationY + float.Parse("0.5");
+                    float leftWidth = LocationX + 0.5f;
+                    float height = LocationY + 0.5f;
                     int iCellP = 0;
                     for (; iCellP < rowIndex; iCellP++)
                     {
@@ -292,18 +292,18 @@ namespace BuildLandBusiness
                                 x += grvInfo.Rows[i].Height;
                                 g.DrawLine(p, LocationX, x, LocationX + grvWidth, x);
                                 // The first data row starts straight under the header; later rows
-                                // advance by their own height.
+                                // start below the row before them.
                                 if (i > 0)
-                                    bodyLocationY += grvInfo.Rows[i].Height;
+                                    bodyLocationY += grvInfo.Rows[i - 1].Height;
                                 for (int j = 0; j < grvInfo.Columns.Count; j++)
                                 {
                                     if (grvInfo.Columns[j].Visible)
                                     {
                                         //定义矩形区域。
                                         rectangF = new RectangleF(grvHeadLeft, bodyLocationY, grvInfo.Columns[j].Width, grvInfo.Rows[i].Height);
-                                        // Value.ToString() throws on a null cell, so every visible
-                                        // cell must hold a value.
-                                        g.DrawString(grvInfo.Rows[i].Cells[j].Value.ToString(), ft, new SolidBrush(Color.Black), rectangF, new StringFormat(StringFormatFlags.DisplayFormatControl));
+                                        // An empty cell, such as one of the new row, prints as
+                                        // blank.
+                                        g.DrawString(Convert.ToString(grvInfo.Rows[i].Cells[j].Value), ft, new SolidBrush(Color.Black), rectangF, new StringFormat(StringFormatFlags.DisplayFormatControl));
                                         iCellCharacter = 1;
                                         if (iCellCharacter == 1)
                                             grvHeadLeft += grvInfo.Columns[j].Width;
@@ -391,10 +391,10 @@ namespace BuildLandBusiness
                         case "TextBox":
                             TextBox textBox = (TextBox)ctrlChild; //将ctrlChild转换为TextBox对象
                             GetPoint(textBox); //取得最终坐标
-                            // Removes line breaks from the live control's Text, not from a copy,
-                            // so printing changes what the form shows.
-                            textBox.Text = textBox.Text.Replace("\r\n", "");
-                            SizeF sizef = g.MeasureString(textBox.Text, ft); //取字符串长短
+                            // Line breaks are removed from a copy of the text, so printing leaves the
+                            // form as it is.
+                            string text = textBox.Text.Replace("\r\n", "");
+                            SizeF sizef = g.MeasureString(text, ft); //取字符串长短
                             if ((textBox.Width - sizef.Width) < 0) //长度大于原格子的长度
                             {
                                 StringFormat format1 = new StringFormat();
@@ -409,14 +409,14 @@ namespace BuildLandBusiness
                                 if ((Convert.ToInt32(sizef.Width / textBox.Width) + 1) * sizef.Height > textBox.Height)
                                 {
                                     Font fontSmall = new System.Drawing.Font("仿宋_GB2312", 9); //取得字体信息
-                                    SizeF sizefSmall = g.MeasureString(textBox.Text, fontSmall);
+                                    SizeF sizefSmall = g.MeasureString(text, fontSmall);
                                     rectangF = new RectangleF(LocationX, LocationY, textBox.Width, textBox.Height);  //定义矩形区域。
-                                    g.DrawString(textBox.Text, fontSmall, new SolidBrush(Color.Black), rectangF, format1);
+                                    g.DrawString(text, fontSmall, new SolidBrush(Color.Black), rectangF, format1);
                                 }
                                 else
                                 {
                                     rectangF = new RectangleF(LocationX, LocationY, textBox.Width, textBox.Height);  //定义矩形区域。
-                                    g.DrawString(textBox.Text, ft, new SolidBrush(Color.Black), rectangF, format1);
+                                    g.DrawString(text, ft, new SolidBrush(Color.Black), rectangF, format1);
                                 }
                             }
                             else
@@ -424,12 +424,12 @@ namespace BuildLandBusiness
                                 if (textBox.Name == "tbBaseFarm")
                                 {
                                     rectangF = new RectangleF(LocationX - 8, LocationY, sizef.Width+15, textBox.Height);
-                                    g.DrawString("(" + textBox.Text + ")", ft, new SolidBrush(Color.Black), rectangF, ss);
+                                    g.DrawString("(" + text + ")", ft, new SolidBrush(Color.Black), rectangF, ss);
                                 }
                                 else if (textBox.Name == "tbInfieldArea")
                                 {
                                     rectangF = new RectangleF(LocationX + (textBox.Width - sizef.Width) - 4, LocationY, sizef.Width, textBox.Height);
-                                    g.DrawString(textBox.Text, textBox.Font, new SolidBrush(Color.Black), rectangF, ss);
+                                    g.DrawString(text, textBox.Font, new SolidBrush(Color.Black), rectangF, ss);
                                 }
                                 else if (parentForm.Name == "BL_LandTotal_Class" || parentForm.Name == "BL_Land_Class")
                                 {
@@ -438,7 +438,7 @@ namespace BuildLandBusiness
                                     // pixels for each 21-pixel row below the first one seen
                                     // (bigY), which accounts for the stacking of rows. Rows level
                                     // with "面积总计" (smallY) are centred instead.
-                                    if (strType == "TextBoxEx" && textBox.Text != "面积总计" && smallY != LocationY)
+                                    if (strType == "TextBoxEx" && text != "面积总计" && smallY != LocationY)
                                     {
                                         
                                         if (LocationY != bigY && bigY != 0)
@@ -449,16 +449,16 @@ namespace BuildLandBusiness
                                     }
                                     else
                                     {
-                                        if (textBox.Text == "面积总计")
+                                        if (text == "面积总计")
                                             smallY = LocationY;//用于判断占两行的值
                                         rectangF = new RectangleF(LocationX + (textBox.Width - sizef.Width) / 2, LocationY + (textBox.Height - sizef.Height) / 2, textBox.Width - (textBox.Width - sizef.Width) / 2, sizef.Height);
                                     }
-                                    g.DrawString(textBox.Text, ft, new SolidBrush(Color.Black), rectangF, ss);
+                                    g.DrawString(text, ft, new SolidBrush(Color.Black), rectangF, ss);
                                 }
                                 else //BL_PROJ_APP 其它文本框
                                 {
                                     rectangF = new RectangleF(LocationX, LocationY, textBox.Width, textBox.Height);  //定义矩形区域。
-                                    g.DrawString(textBox.Text, ft, new SolidBrush(Color.Black), rectangF, ss);
+                                    g.DrawString(text, ft, new SolidBrush(Color.Black), rectangF, ss);
                                 }
                             }
 
@@ -502,6 +502,9 @@ namespace BuildLandBusiness
                             #endregion
                             break;
                     }
+                    p.Dispose();
+                    ss.Dispose();
+                    ft.Dispose();
                     // Recurses into children after the control itself is drawn, so nested panels
                     // paint over their parents.
                     if (ctrlChild.Controls.Count > 0)

@@ -225,10 +225,11 @@ namespace BuildLandBusiness
                     if (isStop)
                     {
                         // The first value comes from an extra ReadLine, which skips the line after
-                        // the header. Later values are the lines the loop reads, joined with the
-                        // "♂" separator and split apart again at the end.
+                        // the header; a header on the last line gives no value. Later values are
+                        // the lines the loop reads, joined with the "♂" separator and split apart
+                        // again at the end.
                         if (sysPar == "")
-                            sysPar = sr.ReadLine();
+                            sysPar = sr.ReadLine() ?? "";
                         else
                             sysPar = sysPar + "♂" + strLineValue;
                     }
@@ -336,11 +337,16 @@ namespace BuildLandBusiness
             string connectionString = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + MdbPath;
             OleDbConnection conn = new OleDbConnection(connectionString);
             conn.Open();
-            // The restriction array filters to user tables ("TABLE"), leaving out system tables
-            // and views. The rows list table names under TABLE_NAME.
-            DataTable dt = conn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" }); //获得accessmdb中表的相关信息
-            conn.Close();
-            return dt;
+            try
+            {
+                // The restriction array filters to user tables ("TABLE"), leaving out system tables
+                // and views. The rows list table names under TABLE_NAME.
+                return conn.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" }); //获得accessmdb中表的相关信息
+            }
+            finally
+            {
+                conn.Close();
+            }
            
         }
         /// <summary>
@@ -352,9 +358,9 @@ namespace BuildLandBusiness
         public static void ConnectADODBOpea(string tablename, DataTable dt, string accesstype)
         {
             //连接ado对象
-            string strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + accessPath + ";Jet OLEDB:";
-            // accesstype "1" targets the export Model.mdb; any other value, null included, targets
-            // the configured database. The password is not part of this string.
+            string strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + accessPath + ";Jet OLEDB:Database Password=" + accessPassword;
+            // accesstype "1" targets the export Model.mdb, which has no password; any other value,
+            // null included, targets the configured database with its password.
             if (!string.IsNullOrEmpty(accesstype) && accesstype == "1")
             { strConn = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + strExportConnection + ";Jet OLEDB:"; }
             ADODB.Connection adoCon = new ADODB.ConnectionClass();
@@ -412,10 +418,10 @@ namespace BuildLandBusiness
             }
             finally
             {
-                // Closes the recordset before the connection. If the connection failed to open,
-                // Close on the unopened recordset can throw here and hide the original error.
-                adoRs.Close();
-                adoCon.Close();
+                // Closes the recordset before the connection, each only if it was opened, so a
+                // failure to open is not hidden by a second error here.
+                if (adoRs.State == 1) adoRs.Close();
+                if (adoCon.State == 1) adoCon.Close();
             }
         }
         #endregion

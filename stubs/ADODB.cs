@@ -59,6 +59,7 @@ namespace ADODB
 
     public interface Recordset
     {
+        int State { get; }
         bool BOF { get; }
         bool EOF { get; }
         void Open(object Source, object ActiveConnection, CursorTypeEnum CursorType, LockTypeEnum LockType, int Options);
@@ -74,6 +75,11 @@ namespace ADODB
         private string table;
         private long count;
         private long position;
+
+        /// <summary>
+        /// 0 closed, 1 open (adStateClosed, adStateOpen).
+        /// </summary>
+        public int State { get { return path == null ? 0 : 1; } }
 
         public bool BOF { get { return count == 0 || position < 0; } }
 

@@ -43,7 +43,7 @@ namespace BuildLandBusiness.Tests
 
             app.InsertConnect(p.AppId, "1", "勘测定界一", p.Land22, p.Guid, p.District);
             Assert.Equal("勘测定界一", app.GetConnect(p.AppId, "1"));
-            app.TotalData(p.AppId);
+            InCommaCulture(() => app.TotalData(p.AppId));
             Assert.Equal(new object[] { 30.0, 18.0, 9.0, 3.0, 12.0, 15.0, 1.5 }, p.AppFigures());
         }
 
@@ -157,8 +157,30 @@ namespace BuildLandBusiness.Tests
             new BL_PROJ_APP_TableClass().InsertConnect(p.AppId, "1", "勘测定界一", p.Land22, p.Guid, p.District);
             classes.DeleteDetail(p.LandClassId);
             classes.DeleteDetail(west);
-            classes.TotalLandDataToAppData(p.Guid);
+            InCommaCulture(() => classes.TotalLandDataToAppData(p.Guid));
             Assert.Equal(new object[] { 30.0, 18.0, 9.0, 3.0, 12.0, 15.0, 1.5 }, p.AppFigures());
+        }
+
+        [Fact]
+        public void ATableOfASingleSettingIsSummedWithProgress()
+        {
+            ProjectBuilder p = new ProjectBuilder("甲", "110101", "东城区").WithLand();
+            BL_Land_Class_TableClass classes = BL_Land_Class_TableClass.Instance;
+            classes.InsertLandSetting("1", p.Guid, p.District, p.LandClassId);
+            string total = classes.InsertData(p.Guid, p.Class221, "110100");
+            classes.Progress += (value, max, title) => { };
+            int maxLength = 0;
+            DataTable columns;
+            classes.GetTotalData(p.Class221, total, "110100", ref maxLength, out columns);
+            Assert.Equal(new object[] { true, 1 }, new[] { columns.Rows[0]["IsChild"], columns.Rows[0]["Columns"] });
+
+            BL_Plot_Class_TableClass plots = new BL_Plot_Class_TableClass();
+            plots.Progress += (value, max, title) => { };
+            string fid = plots.InsertData(p.Guid, p.Class221, p.District);
+            plots.InsertPlotSetting("1", p.Guid, p.District, fid);
+            string plotTotal = plots.InsertData(p.Guid, p.Class221, "110100");
+            plots.GetTotalData(p.Class221, plotTotal, "110100", ref maxLength, out columns);
+            Assert.Equal(new object[] { true, 1 }, new[] { columns.Rows[0]["IsChild"], columns.Rows[0]["Columns"] });
         }
 
         [Fact]

@@ -19,6 +19,7 @@ namespace BuildLandBusiness.Tests
 
             Assert.Equal("复制数据失败！", Assert.Throws<Exception>(() => CopyPlan.instance.CopyToClip("")).Message);
             Assert.Equal("数据格式不合法！", Assert.Throws<Exception>(() => CopyPlan.instance.ChangClipToData("J1,1,100\r\n")).Message);
+            Assert.Equal(new[] { ",,0,J1,100,200,0,1," }, CopyPlan.instance.ChangClipToData("J1,1,100,200\r\n"));
         }
 
         [Fact]
@@ -28,6 +29,12 @@ namespace BuildLandBusiness.Tests
             LineIntersects check = LineIntersects.Instance;
             Assert.Equal("0组线相交", check.CheckLineIntersects(outline(new[] { 0, 0, 0, 100, 100, 100, 100, 0, 0, 0 })));
             Assert.Equal("1组线相交", check.CheckLineIntersects(outline(new[] { 0, 0, 100, 100, 100, 0, 0, 100, 0, 0 })));
+            // a steep edge crossing a level one at x=0.5; crossings the old truncation missed
+            Assert.Equal("1组线相交", check.CheckLineIntersects(outline(new[] { -10, 0, 10, 0, 0, -50, 1, 50, -10, 0 })));
+            Assert.Equal("1组线相交", check.CheckLineIntersects(outline(new[] { 0, 1, 8, 10, 13, 7, 11, 3, 18, 28, 0, 1 })));
+            Assert.Equal("1组线相交", check.CheckLineIntersects(outline(new[] { 10, 3, 6, 11, 0, 8, 3, 12, 10, 3 })));
+            // nearly parallel edges whose lines meet far outside the int range
+            Assert.Equal("0组线相交", check.CheckLineIntersects(outline(new[] { 0, 0, 1000000, 1, 1000001, 11, 0, 10, 0, 0 })));
             Assert.Equal("第一组坐标与最后一组坐标不相同，图形未闭合！", check.CheckLineIntersects(outline(new[] { 0, 0, 0, 100, 100, 100 })));
         }
 
@@ -44,7 +51,7 @@ namespace BuildLandBusiness.Tests
             panel.Controls.Add(new TextBox { Name = "tbProName", Text = "京石\r\n高速" }, 1, 0);
             panel.Controls.Add(new Label { Name = "lbArea", Text = "面积" }, 0, 1);
             panel.Controls.Add(new TextBox { Name = "tbArea", Text = "12.5" }, 1, 1);
-            DataGridView grid = new DataGridView { Location = new Point(20, 120), Size = new Size(200, 80), AllowUserToAddRows = false, ColumnCount = 2 };
+            DataGridView grid = new DataGridView { Location = new Point(20, 120), Size = new Size(200, 80), AllowUserToAddRows = true, ColumnCount = 2 };
             grid.Columns[0].HeaderText = "地类";
             grid.Columns[0].Width = 80;
             grid.Columns[1].HeaderText = "面积";
@@ -68,7 +75,7 @@ namespace BuildLandBusiness.Tests
                 Assert.True(ink(70, 230) && ink(75, 220) && ink(75, 240) && ink(75, 240 + rowHeight) && ink(150, 225));
                 Assert.False(ink(300, 300) || ink(120, 150) || ink(250, 230));
             }
-            Assert.Equal("京石高速", form.Controls[0].Controls[1].Text);
+            Assert.Equal("京石\r\n高速", form.Controls[0].Controls[1].Text);
         }
 
         [Fact]

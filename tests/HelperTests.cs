@@ -57,15 +57,17 @@ namespace BuildLandBusiness.Tests
             from.Columns.Add("b");
             from.Columns.Add("c", typeof(byte[]));
             from.Rows.Add("1", "2", null);
+            from.Rows.Add("3", "4", new byte[] { 7, 8 });
             DataTable to = new DataTable();
             to.Columns.Add("b");
             to.Columns.Add("x");
             to.Columns.Add("c", typeof(byte[]));
             DataFun.CopyFields(ref from, ref to);
-            Assert.Single(to.Rows);
+            Assert.Equal(2, to.Rows.Count);
             Assert.Equal("2", to.Rows[0]["b"]);
             Assert.Equal(DBNull.Value, to.Rows[0]["x"]);
             Assert.Single((byte[])to.Rows[0]["c"]);
+            Assert.Equal(new byte[] { 7, 8 }, to.Rows[1]["c"]);
         }
 
         [Fact]

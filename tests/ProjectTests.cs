@@ -197,8 +197,13 @@ namespace BuildLandBusiness.Tests
             CurrencyFunction.RunSql("insert into BL_PROJ_GNFQ (Id,Pid,RowId,CtnCode) values ('g','" + p.AppId + "',1,'110101')");
             CurrencyFunction.RunSql("insert into BL_PROJ_CTNAREA (Id,Pid,RowId,CTNCODE) values ('c','" + p.AppId + "',1,'110101')");
             CurrencyFunction.RunSql("insert into BL_PROJ_GTDCXZ (Id,Pid,RowId,XZQDM) values ('x','" + p.AppId + "',1,'110101')");
+            string plot = p.Node(32, p.Root3, "图斑一");
+            new BL_PROJ_APP_TableClass().InsertConnect(p.AppId, "1", "勘测定界一", p.Land22, p.Guid, p.District);
+            new BL_PROJ_APP_TableClass().InsertConnect(p.AppId, "2", "图斑一", plot, p.Guid, p.District);
             data.DeleteForeach(p.App121, 121);
-            Assert.Equal(0, Count("BL_PROJ_APP", "1=1"));
+            Assert.Equal(0, Count("BL_PROJ_APP", "1=1") + Count("BL_PROJ_Connect", "1=1"));
+            Assert.Equal(p.Land22, data.GetLandConnect(p.Guid).Rows[0]["id"]);
+            Assert.Equal(plot, data.GetPlotConnect(p.Guid).Rows[0]["id"]);
             Assert.Equal(0, Count("BL_PROJ_GNFQ", "1=1") + Count("BL_PROJ_CTNAREA", "1=1") + Count("BL_PROJ_GTDCXZ", "1=1"));
             Assert.Equal(1, Count("BL_Land_Class", "1=1"));
         }
@@ -251,9 +256,13 @@ namespace BuildLandBusiness.Tests
         {
             ProjectBuilder p = new ProjectBuilder("甲", "110101", "东城区").WithLand();
             p.Node(2223, p.Land22, "地块坐标表");
+            ProjectBuilder other = new ProjectBuilder("乙", "110102", "西城区").WithLand();
+            other.Node(2223, other.Land22, "地块坐标表");
             Assert.Equal("", data.Delete_Tran(p.Guid, "地块一"));
-            Assert.Equal(0, Count("BL_Land", "1=1"));
-            Assert.Equal(0, Count("BL_PROJ_DATA", "ShowName in ('地块坐标表','地块一')"));
+            Assert.Equal(0, Count("BL_Land", "Id like '" + p.Guid + "%'"));
+            Assert.Equal(0, Count("BL_PROJ_DATA", "Proj_Id='" + p.Guid + "' and ShowName in ('地块坐标表','地块一')"));
+            Assert.Equal(1, Count("BL_Land", "1=1"));
+            Assert.Equal(2, Count("BL_PROJ_DATA", "ShowName in ('地块坐标表','地块一')"));
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
+using System.Globalization;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -28,6 +30,23 @@ namespace BuildLandBusiness.Tests
         public virtual void Dispose()
         {
             File.Delete(Application.StartupPath + "\\config.ini");
+        }
+
+        /// <summary>
+        /// Runs the calls as on a machine whose regional settings write a decimal comma.
+        /// </summary>
+        protected static void InCommaCulture(Action calls)
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                calls();
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
         }
 
         protected static string Guid36()
