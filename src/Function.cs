@@ -48,18 +48,18 @@ namespace BuildLandBusiness
         /// </summary>
         public static bool DtExistStr(DataTable dt, string colName, string colValue)
         {
-            bool flag = false;
+            bool exist = false;
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 // Compares text forms, so a null cell (DBNull) matches only an empty colValue. A
                 // missing column throws.
                 if (dt.Rows[i][colName].ToString() == colValue)
                 {
-                    flag = true;
+                    exist = true;
                     break;
                 }
             }
-            return flag;
+            return exist;
 
         }
         #endregion
@@ -69,16 +69,16 @@ namespace BuildLandBusiness
         /// </summary>
         public static bool StringExistStr(string[] str, string checkStr)
         {
-            bool flag = false;
+            bool exist = false;
             for (int i = 0; i < str.Length; i++)
             {
                 // Uses ordinal string equality; a null array throws.
                 if (str[i] == checkStr)
                 {
-                    flag = true; break;
+                    exist = true; break;
                 }
             }
-            return flag;
+            return exist;
         }
 
         #region 获取随机个32位字符串

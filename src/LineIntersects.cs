@@ -19,7 +19,7 @@ namespace BuildLandBusiness
         /// </summary>
         public string CheckLineIntersects(List<Point[]> listPoint)
         {
-            int temp = 0;
+            int count = 0;
             int len = listPoint[0].Length;
             if (listPoint[0][0].X != listPoint[0][len - 1].X
                 || listPoint[0][0].Y != listPoint[0][len - 1].Y)
@@ -68,16 +68,16 @@ namespace BuildLandBusiness
                             // point starts no edge.
                             if (n < myPoint.Count - 1)
                             {
-                                int o;
+                                int next;
                                 // The edge from the last vertex closes back to vertex 0.
                                 if (i + 1 == pnts.Length)
-                                    o = 0;
+                                    next = 0;
                                 else
-                                    o = i + 1;
+                                    next = i + 1;
 
-                                string line = LineInster(pnts[i], pnts[o], myPoint[n], myPoint[n + 1]);
+                                string line = GetIntersectMsg(pnts[i], pnts[next], myPoint[n], myPoint[n + 1]);
                                 if (!string.IsNullOrEmpty(line))
-                                    temp++;
+                                    count++;
                             }
                         }
                     }
@@ -85,7 +85,7 @@ namespace BuildLandBusiness
 
                 // Each crossing is found once from each of its two edges, so the total is halved.
                 // For example, 2 hits give "1组线相交".
-                return (temp / 2) + "组线相交";
+                return (count / 2) + "组线相交";
             }
         }
 
@@ -93,10 +93,10 @@ namespace BuildLandBusiness
         /// Returns text naming both segments when they cross, or an empty string otherwise; the
         /// caller only checks whether it is empty.
         /// </summary>
-        private string LineInster(Point As, Point Ae, Point Bs, Point Be)
+        private string GetIntersectMsg(Point As, Point Ae, Point Bs, Point Be)
         {
-            bool flag = Intersect(As, Ae, Bs, Be);
-            if (flag)
+            bool intersect = Intersect(As, Ae, Bs, Be);
+            if (intersect)
                 return GetErrorMsg(As, Ae) + "与" + GetErrorMsg(Bs, Be) + "相交";
             else
                 return "";
@@ -114,23 +114,23 @@ namespace BuildLandBusiness
         {
             // Uses (-1,-1) as the "no intersection" marker, so a real crossing at exactly (-1,-1)
             // is reported as none.
-            bool flag = false;
+            bool intersect = false;
             int x = -1, y = -1;
             //First:求出线AB和线CD的交点坐标（x，y）
             GetLineIntersect(ref x, ref y, As, Ae, Bs, Be);
             if (x == -1 && y == -1)
-                flag = false;
+                intersect = false;
             else
             {
                 //前面求出交点为（x,y）,如果线段AB包含交点坐标(x,y),且线段CD包含交点坐标(x,y),证明
                 //交点同时在AB和CD两条线段上，证明相交返回true，
                 if (LineContainsPoint(x, y, As, Ae) && LineContainsPoint(x, y, Bs, Be))
                 {
-                    flag = true;
+                    intersect = true;
                 }
             }
 
-            return flag;
+            return intersect;
 
         }
 
