@@ -33,18 +33,18 @@ namespace BuildLandBusiness
 
             parentForm = form;
             float rate = 0;
-            // num is the page margin in pixels. For example, with docWidth 800 and tlpW 600, rate
-            // is (800-160)/600, about 1.07; with docWidth 500 it is (500-80)/600 = 0.7.
-            float num = 80;
+            // margin is the page margin in pixels. For example, with docWidth 800 and tlpW 600,
+            // rate is (800-160)/600, about 1.07; with docWidth 500 it is (500-80)/600 = 0.7.
+            float margin = 80;
             if (docWidth > tlpW)
             {
-                rate = float.Parse((docWidth - 2 * num).ToString()) / tlpW;
+                rate = (docWidth - 2 * margin) / tlpW;
             }
             else
             {
-                rate = float.Parse((docWidth - num).ToString()) / float.Parse(tlpW.ToString());
+                rate = (docWidth - margin) / tlpW;
             }
-            // rate is 0 only when docWidth equals num (one margin) and tlpW is smaller, so the
+            // rate is 0 only when docWidth equals margin and tlpW is smaller, so the
             // unscaled centring is a fallback.
             if (rate == 0)
                 X = (docWidth - tlpW) / 2;
@@ -130,8 +130,8 @@ namespace BuildLandBusiness
                     }
                     // Starting at -1 leaves a one-pixel gap on the right and bottom edges, so
                     // those borders stay visible.
-                    float rightWidth = float.Parse("-1");
-                    float downWidth = float.Parse("-1");
+                    float rightWidth = -1f;
+                    float downWidth = -1f;
                     for (iCellP = 0; iCellP < tblChild.RowStyles.Count; iCellP++)
                     {
                         if (iCellP >= rowIndex && iCellP < rowIndex + tsRowSpan)
@@ -156,10 +156,10 @@ namespace BuildLandBusiness
                         {
                             if (iCellP == tblChild.ColumnStyles.Count - 1)
                             {
-                                float linshi = tblChild.Width;
+                                float newWidth = tblChild.Width;
                                 for (int i = 0; i < tblChild.ColumnStyles.Count - 1; i++)
-                                    linshi -= tblChild.ColumnStyles[i].Width;
-                                rightWidth += linshi;
+                                    newWidth -= tblChild.ColumnStyles[i].Width;
+                                rightWidth += newWidth;
                             }
                             else
                                 rightWidth += tblChild.ColumnStyles[iCellP].Width;
@@ -168,11 +168,11 @@ namespace BuildLandBusiness
                     }
                     if (ctrlChild.Name == "labelBaseFarm" || ctrlChild.Name == "tbBaseFarm")
                     {
-                        g.FillRectangle(new SolidBrush(Color.White), leftWidth - 1, height, float.Parse(rightWidth.ToString()), float.Parse(downWidth.ToString()));
+                        g.FillRectangle(new SolidBrush(Color.White), leftWidth - 1, height, rightWidth, downWidth);
                     }
                     else
                     {
-                        g.FillRectangle(new SolidBrush(Color.White), leftWidth, height, float.Parse(rightWidth.ToString()), float.Parse(downWidth.ToString()));
+                        g.FillRectangle(new SolidBrush(Color.White), leftWidth, height, rightWidth, downWidth);
                     }
                 }
             }
