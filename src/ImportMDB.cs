@@ -13,10 +13,10 @@ namespace BuildLandBusiness
     {
         public event ImportProgressDelegate ImportProgress
         {
-            add { h += value; }
-            remove { h -= value; }
+            add { importProgress += value; }
+            remove { importProgress -= value; }
         }
-        private ImportProgressDelegate h;
+        private ImportProgressDelegate importProgress;
         private BL_PROJ_BUILD_TableClass blProjBuildClass = new BL_PROJ_BUILD_TableClass();
         private BL_PROJ_DATA_TableClass blProjDataClass = new BL_PROJ_DATA_TableClass();
         private SysTableClass sysTableClass = new SysTableClass();
@@ -91,7 +91,7 @@ namespace BuildLandBusiness
                             }
                         }
                         AddImportDt(proId, ctnCode, Style[i], 2);
-                        h(1, 1, i, Style.Length, "正在导入数据...");
+                        importProgress(1, 1, i, Style.Length, "正在导入数据...");
                     }
 
                     if (SysTableClass.CheckImportCtnCode(ctnCode, projectCtnCode) == 4)
@@ -107,7 +107,7 @@ namespace BuildLandBusiness
                     if (System.IO.Directory.Exists(SysParams.zipFileFolder + @"ExportMdb\" + gUID + @"\"))
                         CopyDirClass.CopyDir(SysParams.zipFileFolder + @"ExportMdb\" + gUID + @"\", SysParams.strFileFolder + dtPro.Rows[0]["GUID"].ToString() + @"\");
                     #endregion 
-                    h(1, 1, 1, 1, "完成");
+                    importProgress(1, 1, 1, 1, "完成");
                     if (Directory.Exists(SysParams.zipFileFolder))
                         Directory.Delete(SysParams.zipFileFolder, true);
                     MessageBox.Show("数据导入成功进行", "数据导入成功进行", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -145,7 +145,7 @@ namespace BuildLandBusiness
             if ((style == 12 || style == 42) && importType == 2)
             {
                 string belongCtnCode = sysTableClass.GetCtnCode(int.Parse(ctnCode));
-                sql = "select * from BL_PROJ_DATA where [Proj_Id]= '" + SqlText(projectId) + "' AND [Style]=" + style + " AND [DistrictCode] in (" + @belongCtnCode + ") ";
+                sql = "select * from BL_PROJ_DATA where [Proj_Id]= '" + SqlText(projectId) + "' AND [Style]=" + style + " AND [DistrictCode] in (" + belongCtnCode + ") ";
                 dt = CurrencyFunction.GetCurrentDataSql(sql);
                 if (dt.Rows.Count > 0)
                 {
@@ -219,7 +219,7 @@ namespace BuildLandBusiness
             DataTable dt = CurrencyFunction.RunSqlByImportDB(sql, importMdb);
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                string tableKeyId = CurrencyFunction.GetTableKeyID(projectId, dt.Rows[i]["DistrictCode"].ToString(), "BL_PROJ_DATA"); ;
+                string tableKeyId = CurrencyFunction.GetTableKeyID(projectId, dt.Rows[i]["DistrictCode"].ToString(), "BL_PROJ_DATA");
 
 
                 if (dt.Rows[i]["Style"].ToString() == "12")
@@ -430,7 +430,7 @@ namespace BuildLandBusiness
                     colname += ",[" + dt.Columns[j].ColumnName + "]";
                 }
             }
-            int g = 0;
+            int sequence = 0;
             for (int j = 0; j < dt.Rows.Count; j++)
             {
                 string values = "";
@@ -447,13 +447,13 @@ namespace BuildLandBusiness
                             else
                             {
                                 string[] notestr = colValues[k].Substring(37).Split('-');
-                                if (g == 0)
+                                if (sequence == 0)
                                 {
-                                    g = (int.Parse(notestr[1]) + 1);
+                                    sequence = (int.Parse(notestr[1]) + 1);
                                 }
                                 else
-                                    g += 1;
-                                values = SqlValue(colValues[k].Substring(0, 36) + "-" + notestr[0] + "-" + g);
+                                    sequence += 1;
+                                values = SqlValue(colValues[k].Substring(0, 36) + "-" + notestr[0] + "-" + sequence);
                             }
                         }
                         else
@@ -515,9 +515,9 @@ namespace BuildLandBusiness
                                 {
                                     if (dt.Columns[k].ColumnName == "According_As")
                                     {
-                                        string ss = SqlValue(dt.Rows[j][k].ToString());
-                                        values += "," + ss;
-                                        volume.Add(ss);
+                                        string notes = SqlValue(dt.Rows[j][k].ToString());
+                                        values += "," + notes;
+                                        volume.Add(notes);
                                     }
                                     else
                                     {
@@ -563,33 +563,31 @@ namespace BuildLandBusiness
         /// </summary>
         public bool isOldData()
         {
-            bool a = false;
+            bool isOld = false;
             string sql = "select fill_sea from bl_proj_app";
             try
             {
                 CurrencyFunction.RunSqlByImportDB(sql, importMdb);
-                a = false;
+                isOld = false;
             }
             catch
             {
-                a = true;
+                isOld = true;
             }
-            return a;
+            return isOld;
         }
         /// <summary>
         /// 从Mdb文件中导入到私有的Mdb数据库文件中
         /// </summary>
         public void ImportMdbFun(out string proId)
         {
-            ExportMDB mdb = new ExportMDB("", "");
-
             DataTable dt = blProjDataClass.CreateDt();
             UnZip(1);
             string sql = "select GUId from BL_PROJ_BUILD";
             DataTable importdt = CurrencyFunction.RunSqlByImportDB(sql, importMdb);
 
 
-            bool a = isOldData();//老的PHD数据
+            bool isOld = isOldData();//老的PHD数据
 
             proId = importdt.Rows[0][0].ToString();//记录项目Id
             sql = "select count(*) As RowCount from BL_PROJ_BUILD where [GUId]='" + SqlText(proId) + "'";
@@ -612,13 +610,13 @@ namespace BuildLandBusiness
             if (System.IO.Directory.Exists(SysParams.zipFileFolder + @"ExportMdb\" + proId + @"\"))
                 CopyDirClass.CopyDir(SysParams.zipFileFolder + @"ExportMdb\" + proId + @"\", SysParams.strFileFolder + proId + @"\");
 
-            DataTable dtImportTabbel = SysParams.GetDataTable(importMdb);//请导入数据库的所有的表
+            DataTable dtImportTable = SysParams.GetDataTable(importMdb);//请导入数据库的所有的表
 
 
             for (int i = 0; i < dt.Rows.Count; i++)
             {
                 string tablename = dt.Rows[i]["tableName"].ToString();
-                if (dtImportTabbel.Select("table_name='" + tablename + "'").Length > 0)
+                if (dtImportTable.Select("table_name='" + tablename + "'").Length > 0)
                 {
                     List<string> volume = new List<string>();
                     DataTable dtValue = new DataTable();
@@ -652,7 +650,7 @@ namespace BuildLandBusiness
                                     }
                                     else
                                     {
-                                        if (a)
+                                        if (isOld)
                                         {
                                             if (dtTemp.Columns[k].ColumnName == "According_As")
                                             {
@@ -685,7 +683,7 @@ namespace BuildLandBusiness
                                     }
                                     else
                                     {
-                                        if (a)
+                                        if (isOld)
                                         {
                                             if (dtTemp.Columns[k].ColumnName == "According_As")
                                             {
@@ -736,7 +734,7 @@ namespace BuildLandBusiness
                             }
                             sql = "insert into " + dt.Rows[i]["tableName"].ToString() + " (" + field + ") values (" + values + ")";
                             CurrencyFunction.RunSql(sql);
-                            h(k, dtValue.Rows.Count, i, dt.Rows.Count, "正在导入数据...");
+                            importProgress(k, dtValue.Rows.Count, i, dt.Rows.Count, "正在导入数据...");
                         }
                     }
                     else  //长表 一次性解决 
@@ -744,9 +742,9 @@ namespace BuildLandBusiness
                         if (dtTemp.Rows.Count > 0)//几率长表无数据时会
                         {
                             SysParams.ConnectADODBOpea(tableName_, dtTemp, "");
-                            h(1, dtTemp.Rows.Count, i, dt.Rows.Count, "正在导入数据...");
+                            importProgress(1, dtTemp.Rows.Count, i, dt.Rows.Count, "正在导入数据...");
                         }
-                        else h(1, 1, i, dt.Rows.Count, "正在导入数据...");
+                        else importProgress(1, 1, i, dt.Rows.Count, "正在导入数据...");
                     }
                 }
             }
@@ -758,7 +756,7 @@ namespace BuildLandBusiness
             {
                 sql = "select MAX(clng(Mid (Id,45, len(Id)-44))) AS maxID from BL_PROJ_DATA where proj_id='" + SqlText(proId) + "'";
                 DataTable maxID = CurrencyFunction.RunSqlByImportDB(sql, importMdb);
-                int guid = int.Parse(maxID.Rows[0][0].ToString()) + 1;
+                int rowNum = int.Parse(maxID.Rows[0][0].ToString()) + 1;
 
                 sql = "select * from BL_PROJ_DATA where proj_id='" + SqlText(proId) + "'  and Style=124";
                 DataTable dt1 = CurrencyFunction.RunSqlByImportDB(sql, importMdb);
@@ -769,7 +767,7 @@ namespace BuildLandBusiness
                 string OfficeId = dt1.Rows[0]["TableReId"].ToString();
 
 
-                string newProj_Data_Id = proId + "-" + ctnCode + "-" + guid.ToString();
+                string newProj_Data_Id = proId + "-" + ctnCode + "-" + rowNum.ToString();
                 sql = "insert into BL_PROJ_DATA (Id,Proj_Id ,ParentId,DistrictCode,Style,ShowName,TableReId)  values ('" + SqlText(newProj_Data_Id) + "','" + SqlText(proId) + "','" + SqlText(ParentId) + "','" +
                    SqlText(ctnCode) + "',127,'国土现状调查详情','" + SqlText(OfficeId) + "')";
                 CurrencyFunction.RunSql(sql);
@@ -786,7 +784,7 @@ namespace BuildLandBusiness
                 sql = "update BL_PROJ_CTNAREA set SJDMJ='',HDMJ='',BHYNTMJ='' where Pid like'" + SqlText(proId) + "%'";
                 CurrencyFunction.RunSql(sql);
             }
-            h(1, 1, 1, 1, "");
+            importProgress(1, 1, 1, 1, "");
             if (Directory.Exists(SysParams.zipFileFolder))
                 Directory.Delete(SysParams.zipFileFolder, true);
             MessageBox.Show("数据导入成功进行", "数据导入成功进行", MessageBoxButtons.OK, MessageBoxIcon.Information);
@@ -842,7 +840,7 @@ namespace BuildLandBusiness
 
         private void zip_ZipProgress(long progress, long count, int fileProgress, int fileCount, string currFile)
         {
-            h(progress, count, fileProgress, fileCount, "正在解压数据...");
+            importProgress(progress, count, fileProgress, fileCount, "正在解压数据...");
         }
 
     }
