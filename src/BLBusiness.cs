@@ -15,16 +15,16 @@ namespace BuildLandBusiness
         private string sqlStr = "";
         public static SysTableClass instance = new SysTableClass();
         DataTable dt;
-        private event ProgressDelegate d;
+        private event ProgressDelegate pgDelegate;
         public event ProgressDelegate Progress
         {
             add
             {
-                d = (ProgressDelegate)System.Delegate.Combine(d, value);
+                pgDelegate = (ProgressDelegate)System.Delegate.Combine(pgDelegate, value);
             }
             remove
             {
-                d = (ProgressDelegate)System.Delegate.Remove(d, value);
+                pgDelegate = (ProgressDelegate)System.Delegate.Remove(pgDelegate, value);
             }
         }
 
@@ -219,10 +219,10 @@ namespace BuildLandBusiness
             int parLayer = 0;
             for (int k = 0; k < dt.Rows.Count; k++)
             {
-                if (d != null)
+                if (pgDelegate != null)
                 {
                     float vl = Convert.ToSingle(k) / Convert.ToSingle(Math.Max(dt.Rows.Count - 1, 1));
-                    d(Convert.ToInt32(vl * 100), 100, "正在处理土地类别的设置信息，请稍候");
+                    pgDelegate(Convert.ToInt32(vl * 100), 100, "正在处理土地类别的设置信息，请稍候");
                 }
                 sqlStr = "select len(Site) as strLen,ChildId from BL_LandTableSetting where Id='" + EscapeSql(dt.Rows[k]["Id"].ToString()) + "' ";//得到该行的站点和父结点
                 dt1 = CurrencyFunction.GetCurrentDataSql(sqlStr);
@@ -275,10 +275,10 @@ namespace BuildLandBusiness
             int parLayer = 0;
             for (int k = 0; k < dt.Rows.Count; k++)
             {
-                if (d != null)
+                if (pgDelegate != null)
                 {
                     float vl = Convert.ToSingle(k) / Convert.ToSingle(Math.Max(dt.Rows.Count - 1, 1));
-                    d(Convert.ToInt32(vl * 100), 100, "正在处理土地类别的设置信息，请稍候");
+                    pgDelegate(Convert.ToInt32(vl * 100), 100, "正在处理土地类别的设置信息，请稍候");
                 }
                 sqlStr = "select len(Site) as strLen,ChildId from BL_PlotTableSetting where Id='" + EscapeSql(dt.Rows[k]["Id"].ToString()) + "' ";//得到该行的站点和父结点
                 dt1 = CurrencyFunction.GetCurrentDataSql(sqlStr);
@@ -333,9 +333,9 @@ namespace BuildLandBusiness
                     strLength = dw["Town"].ToString().Length + levelLength;
                 if (maxLength < strLength)
                     maxLength = strLength;
-                if (d != null) {
+                if (pgDelegate != null) {
                     float vl = Convert.ToSingle(i) / Convert.ToSingle(dt.Rows.Count);
-                    d(Convert.ToInt32(vl * 100), 100, "正在处理行政区的层级组织数据，请稍候");
+                    pgDelegate(Convert.ToInt32(vl * 100), 100, "正在处理行政区的层级组织数据，请稍候");
                 }
             }
             dt.AcceptChanges();
@@ -348,8 +348,7 @@ namespace BuildLandBusiness
         /// <returns></returns>
         public DataTable Get_sysFileDict(string proId)
         {
-            DataTable sDt = new DataTable();
-            sDt = CurrencyFunction.GetApplyDate(proId);
+            DataTable sDt = CurrencyFunction.GetApplyDate(proId);
             string strXg = sDt.Rows[0]["APPLYTYPEXZ"].ToString();
             string strYs = sDt.Rows[0]["APPLYTYPEYS"].ToString();
             string strSql;

@@ -24,8 +24,7 @@ namespace BuildLandBusiness
         /// <returns></returns>
         public DataTable GetData()
         {
-            DataTable dt = new DataTable();
-            dt = CurrencyFunction.GetCurrentData("BL_PROJ_BUILD");
+            DataTable dt = CurrencyFunction.GetCurrentData("BL_PROJ_BUILD");
             return dt;
         }
 
@@ -72,10 +71,10 @@ namespace BuildLandBusiness
 
         public void UpdateCtnName(string proId, string importCtnCode)
         {
-            SysTableClass tsface = new SysTableClass();
+            SysTableClass sysTable = new SysTableClass();
             // int.Parse throws on an empty or non-numeric code, so the empty string GetCtnCode
             // returns for an empty import cannot be passed straight in.
-            string ctnName = tsface.Get_sysCtn_Name(int.Parse(importCtnCode));
+            string ctnName = sysTable.Get_sysCtn_Name(int.Parse(importCtnCode));
             // The Owner column is set to the literal prefix "Owner," followed by the district
             // name, not to the name alone.
             string strUpdate = "update BL_PROJ_BUILD set Owner='Owner," + CurrencyFunction.EscapeText(ctnName) + "' where GUID='" + CurrencyFunction.EscapeText(proId) + "'";
@@ -89,8 +88,7 @@ namespace BuildLandBusiness
         /// <returns></returns>
         public DataTable GetData(string proId)
         {
-            DataTable dt = new DataTable();
-            dt = CurrencyFunction.GetCurrentData(proId, "GUId", "BL_PROJ_BUILD");
+            DataTable dt = CurrencyFunction.GetCurrentData(proId, "GUId", "BL_PROJ_BUILD");
             return dt;
         }
 

@@ -13,15 +13,13 @@ namespace BuildLandBusiness
                 System.IO.File.Delete(SysParams.strExportConnection);
             System.IO.File.Copy(SysParams.DataPath, SysParams.strExportConnection);
 
-            string sql = "";
             // Flags=0 with Type=1 picks the user tables of an Access file, leaving out the system
             // and hidden ones.
-            sql = "SELECT   Name   FROM   MSysObjects   WHERE   ((Flags=0)   AND   (Type=1))";
-            System.Data.DataTable dt = new System.Data.DataTable();
-            dt = CurrencyFunction.GetCurrentDataSql(sql);
+            string sql = "SELECT   Name   FROM   MSysObjects   WHERE   ((Flags=0)   AND   (Type=1))";
+            System.Data.DataTable dt = CurrencyFunction.GetCurrentDataSql(sql);
             
-            BuildLandBusiness.BL_PROJ_DATA_TableClass aaTableClass = new BL_PROJ_DATA_TableClass();
-            System.Data.DataTable dt1 = aaTableClass.CreateDt();
+            BL_PROJ_DATA_TableClass projDataClass = new BL_PROJ_DATA_TableClass();
+            System.Data.DataTable dt1 = projDataClass.CreateDt();
             for(int i=0;i<dt.Rows.Count;i++)
             {
                 // Tables not listed in dt1 are dropped, and the listed ones are only emptied

@@ -45,16 +45,16 @@ namespace BuildLandBusiness
         /// <returns></returns>
         public static bool HasTable(string tableName)
         {
-            bool Flage = true;
+            bool exist = true;
             try
             {
                 RunSql("select * from " + tableName);
             }
             catch
             {
-                Flage = false;
+                exist = false;
             }
-            return Flage;
+            return exist;
         }
         /// <summary>
         /// 判断字段是否存在
@@ -64,16 +64,16 @@ namespace BuildLandBusiness
         /// <returns></returns>
         public static bool HasColumn(string columnName, string tableName)
         {
-            bool Flage = true;
+            bool exist = true;
             try
             {
                 RunSql("select " + columnName + " from " + tableName);
             }
             catch
             {
-                Flage = false;
+                exist = false;
             }
-            return Flage;
+            return exist;
         }
 
         
@@ -361,11 +361,11 @@ namespace BuildLandBusiness
         }
        
 
-        public static int GeXMMaxRowid(string roiwid)
+        public static int GeXMMaxRowid(string pid)
         {
             int rowsId = 0;
             DataTable dt = new DataTable();
-            string strSql = "SELECT MAX(RowId) AS maxID " + " FROM BL_PROJ_GNFQ where Pid='"+EscapeText(roiwid)+"'";
+            string strSql = "SELECT MAX(RowId) AS maxID " + " FROM BL_PROJ_GNFQ where Pid='"+EscapeText(pid)+"'";
             IDataAccess access = SysParams.AccessConnection();
             access.RunSql(strSql, ref dt);
 
@@ -381,11 +381,11 @@ namespace BuildLandBusiness
         }
 
 
-        public static int GetAREAMaxRowid(string roiwid)
+        public static int GetAREAMaxRowid(string pid)
         {
             int rowsId = 0;
             DataTable dt = new DataTable();
-            string strSql = "SELECT MAX(RowId) AS maxID " + " FROM BL_PROJ_CTNAREA where Pid='" + EscapeText(roiwid) + "'";
+            string strSql = "SELECT MAX(RowId) AS maxID " + " FROM BL_PROJ_CTNAREA where Pid='" + EscapeText(pid) + "'";
             IDataAccess access = SysParams.AccessConnection();
             access.RunSql(strSql, ref dt);
 
@@ -400,11 +400,11 @@ namespace BuildLandBusiness
             return rowsId;
         }
 
-        public static int GetGTDCXZMaxRowid(string roiwid)
+        public static int GetGTDCXZMaxRowid(string pid)
         {
             int rowsId = 0;
             DataTable dt = new DataTable();
-            string strSql = "SELECT MAX(RowId) AS maxID " + " FROM BL_PROJ_GTDCXZ where Pid='" + EscapeText(roiwid) + "'";
+            string strSql = "SELECT MAX(RowId) AS maxID " + " FROM BL_PROJ_GTDCXZ where Pid='" + EscapeText(pid) + "'";
             IDataAccess access = SysParams.AccessConnection();
             access.RunSql(strSql, ref dt);
 
@@ -421,12 +421,12 @@ namespace BuildLandBusiness
 
 
         //是否存在行政区
-        public static bool IshaveCtn(string ctncode, string tableName, string roiwid)
+        public static bool IshaveCtn(string ctncode, string tableName, string pid)
         {
             DataTable dt = new DataTable();
-            string strSql = "SELECT *  FROM " + tableName + " where Pid='" + EscapeText(roiwid) + "' and ctncode='" + EscapeText(ctncode) + "'";
+            string strSql = "SELECT *  FROM " + tableName + " where Pid='" + EscapeText(pid) + "' and ctncode='" + EscapeText(ctncode) + "'";
             if (tableName == "BL_PROJ_GTDCXZ")
-                strSql = "SELECT *  FROM " + tableName + " where Pid='" + EscapeText(roiwid) + "' and XZQDM='" + EscapeText(ctncode) + "'";
+                strSql = "SELECT *  FROM " + tableName + " where Pid='" + EscapeText(pid) + "' and XZQDM='" + EscapeText(ctncode) + "'";
             IDataAccess access = SysParams.AccessConnection();
             access.RunSql(strSql, ref dt);
 
@@ -481,8 +481,8 @@ namespace BuildLandBusiness
             {
                 string colName = dt.Columns[i].ColumnName;
                 string ch_colName = colName.Substring(0, 1).ToUpper();
-                string num_colNanme = colName.Substring(1, 1);
-                if (ch_colName == "F" && "1234567890".IndexOf(num_colNanme) >= 0)
+                string num_colName = colName.Substring(1, 1);
+                if (ch_colName == "F" && "1234567890".IndexOf(num_colName) >= 0)
                 {
                     sumFields += "Sum(" + colName + ") AS " + colName + ",";
                 }
@@ -514,8 +514,8 @@ namespace BuildLandBusiness
                     {
                         string colName = dt.Columns[i].ColumnName.ToUpper();
                         string ch_colName = colName.Substring(0, 1).ToUpper();
-                        string num_colNanme = colName.Substring(1, 1);
-                        if (ch_colName == "F" && "1234567890".IndexOf(num_colNanme) >= 0)
+                        string num_colName = colName.Substring(1, 1);
+                        if (ch_colName == "F" && "1234567890".IndexOf(num_colName) >= 0)
                         {
                             // The parent total is reset, then rebuilt only from leaf descendants,
                             // so intermediate levels are not counted twice. Empty leaf cells are

@@ -20,7 +20,7 @@ namespace BuildLandBusiness
             zipPath = _zipPath;
         }
 
-        private void DelFloder()
+        private void DelFolder()
         {
             // The export folder is removed first, so no files left from an earlier export end up
             // in the new archive.
@@ -30,7 +30,7 @@ namespace BuildLandBusiness
         }
         public void StartExport()
         {
-            DelFloder();
+            DelFolder();
             //创建源数据库
             CreateAccessMDB.CreateMDB();
             try
@@ -87,13 +87,13 @@ namespace BuildLandBusiness
                     sql = "select * from " + dt.Rows[i]["tableName"].ToString() + " where Id like '" + EscapeSql(proID) + "%'";
                 }
                 DataTable dtTest = CurrencyFunction.GetCurrentDataSql(sql);
-                int clo = dtTest.Columns.Count;
+                int colCount = dtTest.Columns.Count;
                 //获取数据
                 string tableName = dt.Rows[i]["tableName"].ToString();
                 for (int j = 0; j < dtTest.Rows.Count; j++)
                 {
                     string Value = "";
-                    for (int m = 0; m < clo; m++)
+                    for (int m = 0; m < colCount; m++)
                     {
                         string cell = dtTest.Rows[j][m].ToString();
                         string literal;

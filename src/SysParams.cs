@@ -162,7 +162,7 @@ namespace BuildLandBusiness
         {
 
             string[] canshu;
-            int lenght = 0;
+            int length = 0;
             string StartPath = Application.StartupPath + "\\copy.txt";
             FileInfo startUpInfo = new FileInfo(StartPath);
             StreamReader sr = null;
@@ -172,9 +172,9 @@ namespace BuildLandBusiness
                 // The first decrypted line must be an integer count. For example, a file holding
                 // "2", a and b gives a two-element array, and a missing line gives null entries or
                 // an exception from AES.OutputAES.
-                lenght = int.Parse(AES.OutputAES(sr.ReadLine()).ToString());
-                canshu = new string[lenght];
-                for (int i = 0; i < lenght; i++)
+                length = int.Parse(AES.OutputAES(sr.ReadLine()).ToString());
+                canshu = new string[length];
+                for (int i = 0; i < length; i++)
                 {
                     canshu[i] = AES.OutputAES(sr.ReadLine());
                 }
@@ -237,8 +237,7 @@ namespace BuildLandBusiness
                 sr.Close();
                 sr.Dispose();
             }
-            string[] array = sysPar.Split('♂');
-            return array;
+            return sysPar.Split('♂');
         }
         #endregion
         #region 路径属性设置
