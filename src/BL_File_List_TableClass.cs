@@ -65,19 +65,19 @@ namespace BuildLandBusiness
         public static string InsertData(string ctnCode, string nodeId, int fileStyle, string currentFileName, string sourceFileName, string filePath, int fileSize, string fileType, string file_Style, int pageNo, string remark, string dateTime, string fileNo)
         {
             int rowID = CurrencyFunction.GetTableRowsCount("BL_File_List") + 1;
-            string rndNum;
+            string keyId;
 
             // The key is the first 36 characters of nodeId (a GUID-length prefix), then the
             // district code and the row count plus one. A nodeId shorter than 36 characters
             // throws.
-            rndNum = nodeId.Substring(0,36) + "-" + ctnCode + "-" + rowID;
+            keyId = nodeId.Substring(0,36) + "-" + ctnCode + "-" + rowID;
            
             string sql;
             // Modify_Date is wrapped in # delimiters, which is Access date-literal syntax, so
             // dateTime must be in a format the Access engine accepts.
-            sql = "insert into BL_File_List (Id,Ctn_Code,Proj_Data_Id,Style,Current_File_Name,Source_File_Name,Source_File_Path,File_Size,File_Type,File_Style,Page_No,Remark,Modify_Date,File_No) values ('" + EscapeSql(rndNum) + "','" + EscapeSql(ctnCode) + "','" + EscapeSql(nodeId) + "'," + fileStyle.ToString() + ",'" + EscapeSql(currentFileName) + "','" + EscapeSql(sourceFileName) + "','" + EscapeSql(filePath) + "'," + fileSize.ToString() + ",'" + EscapeSql(fileType) + "','" + EscapeSql(file_Style) + "'," + pageNo.ToString() + ",'" + EscapeSql(remark) + "',#" + EscapeSql(dateTime) + "#,'" + EscapeSql(fileNo) + "')";
+            sql = "insert into BL_File_List (Id,Ctn_Code,Proj_Data_Id,Style,Current_File_Name,Source_File_Name,Source_File_Path,File_Size,File_Type,File_Style,Page_No,Remark,Modify_Date,File_No) values ('" + EscapeSql(keyId) + "','" + EscapeSql(ctnCode) + "','" + EscapeSql(nodeId) + "'," + fileStyle.ToString() + ",'" + EscapeSql(currentFileName) + "','" + EscapeSql(sourceFileName) + "','" + EscapeSql(filePath) + "'," + fileSize.ToString() + ",'" + EscapeSql(fileType) + "','" + EscapeSql(file_Style) + "'," + pageNo.ToString() + ",'" + EscapeSql(remark) + "',#" + EscapeSql(dateTime) + "#,'" + EscapeSql(fileNo) + "')";
             CurrencyFunction.RunSql(sql);
-            return rndNum;
+            return keyId;
         }
 
         /// <summary>

@@ -126,7 +126,7 @@ namespace BuildLandBusiness
                     double vBuildLand = 0;
                     double vUntapped = 0;
                     double vBaseFarm = 0;
-                    double vBaseFram = 0;
+                    double vBase_Farm = 0;
                     double vFillSea = 0;
 
                     for (int i = 0; i < dtSrc.Rows.Count; i++)
@@ -143,7 +143,7 @@ namespace BuildLandBusiness
                             vBuildLand += double.Parse(TmpRow["F3"].ToString());
                             vUntapped += double.Parse(TmpRow["F4"].ToString());
                             vBaseFarm += double.Parse(TmpRow["F6"].ToString());
-                            vBaseFram += double.Parse(TmpRow["F89"].ToString());
+                            vBase_Farm += double.Parse(TmpRow["F89"].ToString());
                             vFillSea += double.Parse(TmpRow["F92"].ToString());
                         }
                     }
@@ -152,7 +152,7 @@ namespace BuildLandBusiness
                     // F89 goes into Base_Farm while F6 goes into BaseFarm.
                     appSql = "UPDATE BL_PROJ_APP SET LandSize=" + CurrencyFunction.SqlNumber(vLandSize) + ",Farm=" + CurrencyFunction.SqlNumber(vFarm)
                         + ",BaseFarm=" + CurrencyFunction.SqlNumber(vBaseFarm) + ",Build_Land=" + CurrencyFunction.SqlNumber(vBuildLand) + ",Untapped="
-                        + CurrencyFunction.SqlNumber(vUntapped) + ",Base_Farm=" + CurrencyFunction.SqlNumber(vBaseFram) + ",FILL_SEA=" + CurrencyFunction.SqlNumber(vFillSea) + " WHERE id='" + SafeSql(appId) + "'";
+                        + CurrencyFunction.SqlNumber(vUntapped) + ",Base_Farm=" + CurrencyFunction.SqlNumber(vBase_Farm) + ",FILL_SEA=" + CurrencyFunction.SqlNumber(vFillSea) + " WHERE id='" + SafeSql(appId) + "'";
                     Connection.RunSql(appSql);
                 }
             }
@@ -342,8 +342,8 @@ namespace BuildLandBusiness
             // Built from the row count, the same way as application keys, so the same collision
             // risk applies.
             string keyId = projectId + "-" + districtCode + "-" + AppRows;
-            string appSql = string.Concat(new object[] { "insert into BL_PROJ_Connect(Id,AppId,Style,ShowName,[TableId])  values('", 
-                SafeSql(keyId), "','", SafeSql(appId), "',", styleValue, ",'", SafeSql(showName), "','", SafeSql(tableId), "')" });
+            string appSql = "insert into BL_PROJ_Connect(Id,AppId,Style,ShowName,[TableId])  values('" +
+                SafeSql(keyId) + "','" + SafeSql(appId) + "'," + styleValue + ",'" + SafeSql(showName) + "','" + SafeSql(tableId) + "')";
             CurrencyFunction.RunSql(appSql);
         }
 

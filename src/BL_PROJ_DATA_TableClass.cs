@@ -688,7 +688,7 @@ namespace BuildLandBusiness
                     upString = "UPDATE BL_PROJ_DATA SET ShowName='" + EscapeSql(showName) + "' where Id='" + EscapeSql(id) + "'";
                     CurrencyFunction.RunSql(upString);
                     // For any style other than 222 or 322, upString still holds the node update,
-                    // and line 606 runs it a second time.
+                    // and the RunSql below runs it a second time.
                     if (style == 222)
                     {
                         upString = "update BL_Land set Plot_Name='" + EscapeSql(showName) + "' where Proj_Data_Id='" + EscapeSql(childId) + "'";

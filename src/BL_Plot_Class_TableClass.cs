@@ -17,15 +17,15 @@ namespace BuildLandBusiness
             // "3301" and 12 existing rows give "P1-3301-13". It is unique only while rows are
             // never deleted and no two inserts run at once.
             int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot_Class") + 1;
-            string rndNum;
-            rndNum = projectId + "-" + districtCode + "-" + rowID;
+            string keyId;
+            keyId = projectId + "-" + districtCode + "-" + rowID;
 
             string sql;
             // Every string value goes through EscapeSql, which doubles single quotes so that a
             // quote inside a value cannot end the SQL literal.
-            sql = "insert into BL_Plot_Class (Id,Ctn_Code,Proj_Data_Id)  values ('" + EscapeSql(rndNum) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "')";
+            sql = "insert into BL_Plot_Class (Id,Ctn_Code,Proj_Data_Id)  values ('" + EscapeSql(keyId) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "')";
             CurrencyFunction.RunSql(sql);
-            return rndNum;
+            return keyId;
         }
 
         /// <summary>
@@ -86,8 +86,8 @@ namespace BuildLandBusiness
             {
                 DataRow dr = data.Rows[0];
                 int rowID = CurrencyFunction.GetTableRowsCount("BL_PlotTableSetting") + 1;
-                string rndNum;
-                rndNum = projId + "-" + districtCode + "-" + rowID;
+                string keyId;
+                keyId = projId + "-" + districtCode + "-" + rowID;
                 // A column is named "F" plus the land-type id. A "合计" (total) row takes its
                 // parent's field name instead, so it shares the parent's column.
                 string fieldName = "F" + dr["Id"].ToString();
@@ -96,7 +96,7 @@ namespace BuildLandBusiness
                     fieldName = "F" + dr["ParentId"].ToString();
                 }
                 sql = "INSERT INTO BL_PlotTableSetting(Id,Lid,FieldName,ChildId,ParentId,Layer,ShowName,Visible,Site) Values('" +
-                    EscapeSql(rndNum) + "','" + EscapeSql(fid) + "','" + EscapeSql(fieldName) + "'," + dr["id"].ToString() + "," + dr["ParentId"].ToString() + "," + dr["Layer"].ToString() + ",'" + EscapeSql(dr["Name"].ToString()) + "',True,'" + EscapeSql(dr["site"].ToString()) + "')";
+                    EscapeSql(keyId) + "','" + EscapeSql(fid) + "','" + EscapeSql(fieldName) + "'," + dr["id"].ToString() + "," + dr["ParentId"].ToString() + "," + dr["Layer"].ToString() + ",'" + EscapeSql(dr["Name"].ToString()) + "',True,'" + EscapeSql(dr["site"].ToString()) + "')";
                 CurrencyFunction.RunSql(sql);
             }
         }
@@ -173,8 +173,8 @@ namespace BuildLandBusiness
                     // The row count is read again on every pass. Each insert adds a row, so the
                     // next key grows by one.
                     int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot_Class_Detail") + 1;
-                    string rndNum = projId + "-" + districtCode + "-" + rowID;
-                    DtReturn.Rows[i]["Id"] = rndNum;
+                    string keyId = projId + "-" + districtCode + "-" + rowID;
+                    DtReturn.Rows[i]["Id"] = keyId;
                     DtReturn.Rows[i]["fid"] = fid;
                     sql = DataFun.GetInsertSql(DtReturn, DtReturn.Rows[i]);
                     CurrencyFunction.RunSql(sql);

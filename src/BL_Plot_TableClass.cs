@@ -17,25 +17,25 @@ namespace BuildLandBusiness
             // The key comes from the row count, as in the other InsertData overload, so keys can
             // repeat once rows have been deleted.
             int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot") + 1;
-            string rndNum;
-            rndNum = projectId + "-" + districtCode + "-" + rowID;
+            string keyId;
+            keyId = projectId + "-" + districtCode + "-" + rowID;
 
             string sql;
-            sql = "insert into BL_Plot (Id,Ctn_Code,Proj_Data_Id,Plot_Name)  values ('" + EscapeSql(rndNum) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(tableName) + "')";
+            sql = "insert into BL_Plot (Id,Ctn_Code,Proj_Data_Id,Plot_Name)  values ('" + EscapeSql(keyId) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(tableName) + "')";
             CurrencyFunction.RunSql(sql);
         }
         public string InsertData(string projectId, string proDataId, string districtCode, string Map_NO, string Plot_NO, string Plot_Name, string Class_Name, double Plot_Area, int ST_EP_NAME, string Complete_Status)
         {
             int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot") + 1;
-            string rndNum;
-            rndNum = projectId + "-" + districtCode + "-" + rowID;
+            string keyId;
+            keyId = projectId + "-" + districtCode + "-" + rowID;
 
             string sql;
             // Plot_Area and ST_EP_NAME are added unquoted; Plot_Area keeps a decimal point whatever
             // the current culture.
-            sql = "insert into BL_Plot (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status)  values ('" + EscapeSql(rndNum) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(Map_NO) + "','" + EscapeSql(Plot_NO) + "','" + EscapeSql(Plot_Name) + "','" + EscapeSql(Class_Name) + "'," + CurrencyFunction.SqlNumber(Plot_Area) + "," + ST_EP_NAME + ",'" + EscapeSql(Complete_Status) + "')";
+            sql = "insert into BL_Plot (Id,Ctn_Code,Proj_Data_Id,Map_NO,Plot_NO,Plot_Name,Class_Name,Plot_Area,ST_EP_NAME,Complete_Status)  values ('" + EscapeSql(keyId) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(Map_NO) + "','" + EscapeSql(Plot_NO) + "','" + EscapeSql(Plot_Name) + "','" + EscapeSql(Class_Name) + "'," + CurrencyFunction.SqlNumber(Plot_Area) + "," + ST_EP_NAME + ",'" + EscapeSql(Complete_Status) + "')";
             CurrencyFunction.RunSql(sql);
-            return rndNum;
+            return keyId;
         }
 
         /// <summary>
@@ -125,11 +125,11 @@ namespace BuildLandBusiness
             // The first 43 characters of the parent id (project id and district) become the prefix
             // of the new point key, the layout GetTableRowsCount reads. A shorter Pid throws.
             string name= rowId.Substring(0,43);
-            string rndNum = name + "-" + rowID;
+            string keyId = name + "-" + rowID;
             string sql;
             // The stored RowId is one more than the value passed in, so the new point goes after
             // position newRowId.
-            sql = "insert into BL_Plot_Detail (Id,RowId,Pid)  values ( '" + EscapeSql(rndNum) + "','" + (newRowId + 1) + "','" + EscapeSql(rowId) + "')";
+            sql = "insert into BL_Plot_Detail (Id,RowId,Pid)  values ( '" + EscapeSql(keyId) + "','" + (newRowId + 1) + "','" + EscapeSql(rowId) + "')";
             CurrencyFunction.RunSql(sql);
         }
 
@@ -137,9 +137,9 @@ namespace BuildLandBusiness
         {
             int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot_Detail") + 1;
             string name= Pid.Substring(0,43);
-            string rndNum = name + "-" + rowID;
+            string keyId = name + "-" + rowID;
             string sql;
-            sql = "insert into BL_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + EscapeSql(rndNum) + "','" + EscapeSql(Pid) + "'," + RowId + "," + PNT_NO + "," + CurrencyFunction.SqlNumber(X_COORD) + "," + CurrencyFunction.SqlNumber(Y_COORD) + "," + MATERIAL + ")";
+            sql = "insert into BL_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + EscapeSql(keyId) + "','" + EscapeSql(Pid) + "'," + RowId + "," + PNT_NO + "," + CurrencyFunction.SqlNumber(X_COORD) + "," + CurrencyFunction.SqlNumber(Y_COORD) + "," + MATERIAL + ")";
             CurrencyFunction.RunSql(sql);
         }
 
