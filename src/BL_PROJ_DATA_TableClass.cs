@@ -848,7 +848,7 @@ namespace BuildLandBusiness
             // True only when the parent node has style 42. A missing parent gives 0.
             string sql = "select count(*) As rowCount from BL_PROJ_DATA Where Id=(select ParentId from BL_PROJ_DATA Where Id='" + EscapeSql(id) + "') And Style=42";
             DataTable dt = CurrencyFunction.GetCurrentDataSql(sql);
-            return (dt.Rows[0]["rowCount"].ToString() == "0" ? false : true);
+            return dt.Rows[0]["rowCount"].ToString() != "0";
         }
         /// <summary>
         /// 删除操作

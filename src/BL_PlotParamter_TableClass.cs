@@ -17,16 +17,14 @@ namespace BuildLandBusiness
         /// <param name="districtCode">区县行政编号</param>
         public void InsertData(string projectId, string proDataId, string districtCode)
         {
-            int count = 0;
-            count = CurrencyFunction.GetTableRowsCount("BL_PlotParamter") + 1;
+            int count = CurrencyFunction.GetTableRowsCount("BL_PlotParamter") + 1;
             string Id = projectId + "-" + districtCode + "-" + count;
             string query = "insert into BL_PlotParamter (Id,Ctn_Code,Proj_Data_Id)  values ('" + EscapeSql(Id) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "')";
             CurrencyFunction.RunSql(query);
         }
         public void InsertData(string projectId, string proDataId, string districtCode, string COMPUTATION_UNIT, double PRECISION, double PROJECTION_TYPE, double HOW_MANY_ANGLE, double TERRALN_NO, double X_MOVE, double Y_MOVE, double Z_MOVE, double X_ROTATE, double Y_ROTATE, double Z_ROTATE, double MEASURE, string COORD_SYS, string MAKE_UNIT, string MAKE_DATE)
         {
-            int count = 0;
-            count = CurrencyFunction.GetTableRowsCount("BL_PlotParamter") + 1;
+            int count = CurrencyFunction.GetTableRowsCount("BL_PlotParamter") + 1;
             string Id = projectId + "-" + districtCode + "-" + count;
             string query = "insert into BL_PlotParamter ([Id],[Ctn_Code],[Proj_Data_Id],[COMPUTATION_UNIT],[PRECISION],[PROJECTION_TYPE],[HOW_MANY_ANGLE],[TERRALN_NO],[X_MOVE],[Y_MOVE],[Z_MOVE],[X_ROTATE],[Y_ROTATE],[Z_ROTATE],[MEASURE],[COORD_SYS],[MAKE_UNIT],[MAKE_DATE])  values ('" + EscapeSql(Id) + "','" + EscapeSql(districtCode) + "','" + EscapeSql(proDataId) + "','" + EscapeSql(COMPUTATION_UNIT) + "'," + CurrencyFunction.SqlNumber(PRECISION) + "," + CurrencyFunction.SqlNumber(PROJECTION_TYPE) + "," + CurrencyFunction.SqlNumber(HOW_MANY_ANGLE) + "," + CurrencyFunction.SqlNumber(TERRALN_NO) + "," + CurrencyFunction.SqlNumber(X_MOVE) + "," + CurrencyFunction.SqlNumber(Y_MOVE) + "," + CurrencyFunction.SqlNumber(Z_MOVE) + "," + CurrencyFunction.SqlNumber(X_ROTATE) + "," + CurrencyFunction.SqlNumber(Y_ROTATE) + "," + CurrencyFunction.SqlNumber(Z_ROTATE) + "," + CurrencyFunction.SqlNumber(MEASURE) + ",'" + EscapeSql(COORD_SYS) + "','" + EscapeSql(MAKE_UNIT) + "','" + EscapeSql(MAKE_DATE) + "')";
             CurrencyFunction.RunSql(query);

@@ -27,7 +27,7 @@ namespace BuildLandBusiness
                 // output lines come in reverse order.
                 for (int i = strCopy.Length - 1; i >= 1; i--)
                 {
-                    string strValue = strCopy[i].ToString();
+                    string strValue = strCopy[i];
                     string[] strTwoValue = strValue.Split(',');
                     // Each input needs at least eight comma fields; fields 3, 7, 4 and 5 are
                     // emitted. ChangClipToData reverses this mapping.
@@ -71,7 +71,7 @@ namespace BuildLandBusiness
             }
             catch(Exception ex)
             {
-                throw new Exception(ex.Message.ToString());
+                throw new Exception(ex.Message);
             }
             return ChangClipToData((string)data.GetData(DataFormats.Text));
         }

@@ -52,8 +52,7 @@ namespace BuildLandBusiness
             // are left unchanged. The copy is made on every call, so cost grows with table size.
             DataView dv = nodeDt.Copy().DefaultView;
             dv.RowFilter = "PARENT_CODE = " + nodeId + "  and status='0'";
-            bool b = (dv.Count == 0) ? false : true;
-            return b;
+            return dv.Count != 0;
         }
 
         /// <summary>
