@@ -627,8 +627,7 @@ namespace BuildLandBusiness
                     DataTable dtTemp = CurrencyFunction.RunSqlByImportDB(sql, importMdb);
                     int n = dtTemp.Columns.Count;
 
-                    String tableName_ = dt.Rows[i]["tableName"].ToString();
-                    if (tableName_.ToUpper() != "BL_LAND_DETAIL" && tableName_.ToUpper() != "BLXZ_LAND_DETAIL" && tableName_.ToUpper() != "BLBH_LAND_DETAIL" && tableName_.ToUpper() != "BL_LAND" && tableName_.ToUpper() != "BLXZ_LAND" && tableName_.ToUpper() != "BLBH_LAND")  //非长表表
+                    if (tablename.ToUpper() != "BL_LAND_DETAIL" && tablename.ToUpper() != "BLXZ_LAND_DETAIL" && tablename.ToUpper() != "BLBH_LAND_DETAIL" && tablename.ToUpper() != "BL_LAND" && tablename.ToUpper() != "BLXZ_LAND" && tablename.ToUpper() != "BLBH_LAND")  //非长表表
                     {
                         for (int j = 0; j < dtTemp.Rows.Count; j++)
                         {
@@ -741,7 +740,7 @@ namespace BuildLandBusiness
                     {
                         if (dtTemp.Rows.Count > 0)//几率长表无数据时会
                         {
-                            SysParams.ConnectADODBOpea(tableName_, dtTemp, "");
+                            SysParams.ConnectADODBOpea(tablename, dtTemp, "");
                             importProgress(1, dtTemp.Rows.Count, i, dt.Rows.Count, "正在导入数据...");
                         }
                         else importProgress(1, 1, i, dt.Rows.Count, "正在导入数据...");
