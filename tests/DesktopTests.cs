@@ -29,7 +29,7 @@ namespace BuildLandBusiness.Tests
             LineIntersects check = LineIntersects.Instance;
             Assert.Equal("0组线相交", check.CheckLineIntersects(outline(new[] { 0, 0, 0, 100, 100, 100, 100, 0, 0, 0 })));
             Assert.Equal("1组线相交", check.CheckLineIntersects(outline(new[] { 0, 0, 100, 100, 100, 0, 0, 100, 0, 0 })));
-            // a steep edge crossing a level one at x=0.5; crossings the old truncation missed
+            // a steep edge crossing a level one at x=0.5; crossings that a truncated y would miss
             Assert.Equal("1组线相交", check.CheckLineIntersects(outline(new[] { -10, 0, 10, 0, 0, -50, 1, 50, -10, 0 })));
             Assert.Equal("1组线相交", check.CheckLineIntersects(outline(new[] { 0, 1, 8, 10, 13, 7, 11, 3, 18, 28, 0, 1 })));
             Assert.Equal("1组线相交", check.CheckLineIntersects(outline(new[] { 10, 3, 6, 11, 0, 8, 3, 12, 10, 3 })));
