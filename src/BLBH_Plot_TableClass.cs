@@ -99,11 +99,11 @@ namespace BuildLandBusiness
             int rowsId = CurrencyFunction.GetTableRowsCount("BLBH_Plot_Detail") + 1;
             // Takes the first 43 characters of the parent plot Id (project id and district) as the
             // prefix, the layout GetTableRowsCount reads. The inserted RowId is newRowId + 1.
-            string str = rowId.Substring(0, 43);
-            string Id = str + "-" + rowsId.ToString();
+            string keyPrefix = rowId.Substring(0, 43);
+            string Id = keyPrefix + "-" + rowsId.ToString();
 
             string strInsert = "insert into BLBH_Plot_Detail (Id,RowId,Pid)  values ( '" + CurrencyFunction.EscapeText(Id) + "','"
-                                                       + (newRowId = newRowId + 1) + "','" + CurrencyFunction.EscapeText(rowId) + "')";
+                                                       + (newRowId + 1) + "','" + CurrencyFunction.EscapeText(rowId) + "')";
             CurrencyFunction.RunSql(strInsert);
 
         }
@@ -113,8 +113,8 @@ namespace BuildLandBusiness
         double X_COORD, double Y_COORD, int MATERIAL)
         {
             int rowsId = CurrencyFunction.GetTableRowsCount("BLBH_Plot_Detail") + 1;
-            string str = Pid.Substring(0, 43);
-            string Id = str + "-" + rowsId.ToString();
+            string keyPrefix = Pid.Substring(0, 43);
+            string Id = keyPrefix + "-" + rowsId.ToString();
 
             string strInsert = "insert into BLBH_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('"
              + CurrencyFunction.EscapeText(Id) + "','" + CurrencyFunction.EscapeText(Pid) + "'," + RowId + "," + PNT_NO + "," + CurrencyFunction.SqlNumber(X_COORD)

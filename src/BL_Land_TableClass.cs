@@ -168,8 +168,8 @@ namespace BuildLandBusiness
             int count = CurrencyFunction.GetTableRowsCount("BL_Land_Detail") + 1;
             // Pid must be at least 43 characters or Substring throws; the detail Id joins that
             // prefix to the table's row count plus one.
-            string uuId = Pid.Substring(0, 43);
-            string id = uuId + "-" + count.ToString();
+            string keyPrefix = Pid.Substring(0, 43);
+            string id = keyPrefix + "-" + count.ToString();
             string sql = "insert into BL_Land_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + SqlText(id) + "','" + SqlText(Pid) + "'," + RowId + ",'" + SqlText(PNT_NO) + "'," + CurrencyFunction.SqlNumber(X_COORD) + "," + CurrencyFunction.SqlNumber(Y_COORD) + "," + MATERIAL + ")";
             CurrencyFunction.RunSql(sql);
         }

@@ -124,8 +124,8 @@ namespace BuildLandBusiness
             int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot_Detail") + 1;
             // The first 43 characters of the parent id (project id and district) become the prefix
             // of the new point key, the layout GetTableRowsCount reads. A shorter Pid throws.
-            string name= rowId.Substring(0,43);
-            string keyId = name + "-" + rowID;
+            string keyPrefix = rowId.Substring(0,43);
+            string keyId = keyPrefix + "-" + rowID;
             string sql;
             // The stored RowId is one more than the value passed in, so the new point goes after
             // position newRowId.
@@ -136,8 +136,8 @@ namespace BuildLandBusiness
         public void AddData(string Pid, int RowId, int PNT_NO, double X_COORD, double Y_COORD, int MATERIAL)
         {
             int rowID = CurrencyFunction.GetTableRowsCount("BL_Plot_Detail") + 1;
-            string name= Pid.Substring(0,43);
-            string keyId = name + "-" + rowID;
+            string keyPrefix = Pid.Substring(0,43);
+            string keyId = keyPrefix + "-" + rowID;
             string sql;
             sql = "insert into BL_Plot_Detail (Id,Pid,RowId,PNT_NO,X_COORD,Y_COORD,MATERIAL) values ('" + EscapeSql(keyId) + "','" + EscapeSql(Pid) + "'," + RowId + "," + PNT_NO + "," + CurrencyFunction.SqlNumber(X_COORD) + "," + CurrencyFunction.SqlNumber(Y_COORD) + "," + MATERIAL + ")";
             CurrencyFunction.RunSql(sql);
